@@ -266,7 +266,7 @@ public partial class GameManager : MonoBehaviour
 	/// <summary>
 	/// ItemのコスタントをTextに反映させる
 	/// </summary>
-	private void UiItemScrollViewUpdate (int scrollViewIndex, bool addModeFlg , 
+	private void UiItemScrollViewUpdate (int scrollViewIndex, bool addModeFlg = false, 
 		bool choiceItemEventFlg = false,int choiceItemType = 0, int choiceItemNum = 0)
 	{
 		//イベントで選択したlevelリストは、ロード時に読み込む処理に上書きされない為、両方選択していても上書きはしない

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using UnityEngine.UI;
 using System.Numerics;
 using System.Security.Cryptography;
@@ -780,8 +781,8 @@ public partial class GameManager : MonoBehaviour
 
             GameObject mBObj = NGUITools.AddChild(StatusUIParentObj, mObj);
 
-            // 個別の名称を与える
-            (mBObj).name = "BtnStatusBalloon_Id_" + type.ToString() + "_Queue_" + this.statusBalloonCnt.ToString();
+            // 種類ごとの名称（mode 1で古い吹き出しを置き換える）
+            (mBObj).name = "BtnStatusBalloon_Id_" + type.ToString();
 
             mBObj.transform.Find("Label").gameObject.GetComponent<UILabel>().text = viewMessage;
             mBObj.transform.localPosition = new UnityEngine.Vector2(-280f, 1114f - (this.statusBalloonCnt * 32f));
@@ -955,5 +956,297 @@ public partial class GameManager : MonoBehaviour
                 }
             }
         }
+    }
+
+    //ハートポイント表示
+    private void UiHeartPointUpdate()
+    {
+        if (heartPointLabel)
+        {
+            heartPointLabel.text = this.IntUnitization(this.heartPoint.ToString());
+        }
+        // 開いているアイテムリストを新しい合計に合わせる
+        if (ScrollViewTypeObjs[selectTab - 1])
+        {
+            UiItemScrollViewUpdate(selectTab - 1);
+        }
+    }
+
+    //ダイヤポイント表示
+    private void UiDiaPointUpdate()
+    {
+        if (diaPointLabel)
+        {
+            diaPointLabel.text = this.IntUnitization(this.diaPoint.ToString());
+        }
+        if (ScrollViewTypeObjs[selectTab - 1])
+        {
+            UiItemScrollViewUpdate(selectTab - 1);
+        }
+    }
+
+    //ハートメーター横の加算表示
+    private void UiPlusHeartPointUpdate(string plusText)
+    {
+        heartPointParentObj.transform.Find("Label_PlusHeartPoint").gameObject.GetComponent<UILabel>().text = "+" + this.IntUnitization(plusText);
+    }
+
+    //アイテム行を一度だけ生成して表示
+    private IEnumerator AddUiItemUpdateCoroutine(GameObject grid, int itemType, int itemNum, int kind)
+    {
+        Transform itemTrans = grid.transform.Find("Item_" + itemNum.ToString());
+        GameObject itemObj;
+        if (itemTrans)
+        {
+            itemObj = itemTrans.gameObject;
+        }
+        else
+        {
+            // kind 1:TAP 4:コレクション それ以外:オート・ピックアップ
+            string prefabName = "Item_Default";
+            if (kind == 1)
+            {
+                prefabName = "Item_Tap";
+            }
+            else if (kind == 4)
+            {
+                prefabName = "Item_Collection";
+            }
+            GameObject prefab = (GameObject)Resources.Load("Prefabs/UI/Items/" + prefabName);
+            itemObj = NGUITools.AddChild(grid, prefab);
+            itemObj.name = "Item_" + itemNum.ToString();
+        }
+        UiItemUpdate(itemObj, itemType, itemNum, 1);
+        yield return null;
+    }
+
+    //アイテム行の再表示
+    private IEnumerator UiItemUpdateCoroutine(GameObject grid, int itemType, int itemNum)
+    {
+        Transform itemTrans = grid.transform.Find("Item_" + itemNum.ToString());
+        if (itemTrans)
+        {
+            UiItemUpdate(itemTrans.gameObject, itemType, itemNum, 0);
+        }
+        yield return null;
+    }
+
+    //アイテムのサムネイル
+    private void UiItemThumbChange(GameObject modeMenu, int itemType, int itemNo)
+    {
+        if (modeMenu.transform.Find("Sprite_Thumb"))
+        {
+            modeMenu.transform.Find("Sprite_Thumb").GetComponent<UISprite>().spriteName = "item_" + itemType.ToString() + "_" + itemNo.ToString();
+        }
+    }
+
+    //エフェクト生成（0:装飾 1:動物 2:成長）
+    private void GenerateEffect(Transform target, int type)
+    {
+        string[] effectNames = { "Generate_Deco", "Generate_Animal", "Generate_Growth" };
+        GameObject effectPrefab = (GameObject)Resources.Load("Prefabs/Effects/Vendor/" + effectNames[type]);
+        GameObject effectObj = (GameObject)Instantiate(effectPrefab, target.position, Quaternion.identity);
+        Destroy(effectObj, 2f);
+    }
+
+    //スキルボタン（useFlgの時は使用可能なスキルを発動）
+    private void UiSkillUpdate(GameObject skillBtn, bool useFlg = true)
+    {
+        UILabel label = skillBtn.transform.Find("Label").GetComponent<UILabel>();
+        if (skillBtn.name == "Btn_Skill_Charge")
+        {
+            if (skillChargeStatus == 1)
+            {
+                label.text = LocalizationManager.Get("SKILL_CHARGE_FULL");
+            }
+            else
+            {
+                label.text = string.Format(LocalizationManager.Get("SKILL_STATUS_COOLDOWN"), (int)(skillChargeCoolDownTime * 100 / skillChargeCoolDownTimeLimit));
+            }
+            return;
+        }
+
+        // Btn_Skill_1〜3 がスキル0〜2
+        int skillNo = int.Parse(skillBtn.name.Split('_')[2]) - 1;
+        if (useFlg && skillStatus[skillNo] == 1)
+        {
+            skillStatus[skillNo] = 2;
+            skillActiveTime[skillNo] = 0;
+            skillSpawnEvent();
+            //ホタル：剪定する枝に印をつけて見る
+            if (skillNo == 0)
+            {
+                SenteiMarkGen();
+                GameObject scissorsObj = GameObject.Find("ScissorsObj");
+                if (scissorsObj)
+                {
+                    LookAtEvent(scissorsObj.transform.parent.gameObject);
+                }
+            }
+            //オーロラ：葉っぱ2倍
+            else if (skillNo == 2)
+            {
+                Skill3LeafPowerUp();
+            }
+        }
+
+        if (skillStatus[skillNo] == 2)
+        {
+            label.text = string.Format(LocalizationManager.Get("SKILL_STATUS_ACTIVE"), (int)(skillActiveTimeLimit - skillActiveTime[skillNo]));
+        }
+        else if (skillStatus[skillNo] == 1)
+        {
+            label.text = LocalizationManager.Get("SKILL_STATUS_READY");
+        }
+        else
+        {
+            label.text = string.Format(LocalizationManager.Get("SKILL_STATUS_COOLDOWN"), (int)(skillCoolDownTime[skillNo] * 100 / skillCoolDownTimeLimit[skillNo]));
+        }
+    }
+
+    //ミッションボードのヘッダー
+    private void UiMissionBoardUpdate()
+    {
+        Transform board = popupMenu.transform.Find("Popup_Switch/MenuType_6");
+        board.Find("Label_Body").GetComponent<UILabel>().text = LocalizationManager.Get("MISSION_BOARD_TITLE");
+        board.Find("Label_LimitTime").GetComponent<UILabel>().text = string.Format(LocalizationManager.Get("MISSION_BOARD_LIMIT"), DailyLimitTime());
+    }
+
+    //デイリーミッション（状態 0:未達成 1:達成 2:受取済）
+    private void UiMissionUpdate(GameObject missionObj, int type, int no, bool rewardGet)
+    {
+        int index = no - 1;
+        long progress = 1;
+        if (no == 2 || no == 5)
+        {
+            progress = SaveData.Instance.jsonUtility_DAILY_TAP_COUNT;
+        }
+        else if (no == 3)
+        {
+            progress = SaveData.Instance.jsonUtility_DAILY_SKILL_USE_COUNT;
+        }
+        else if (no == 4)
+        {
+            progress = long.Parse(SaveData.Instance.jsonUtility_DAILY_PLAY_TIME);
+        }
+
+        int status = SaveData.Instance.jsonUtility_DAILY_MISSION_STATUS[index];
+        if (status == 0 && progress >= missionTarget[index])
+        {
+            status = 1;
+        }
+        if (rewardGet && status == 1)
+        {
+            status = 2;
+            this.diaPoint = this.diaPoint + missionRewardDia[index];
+            PlayerPrefs.SetString(Constant.PREF_NAME_DIA_POINT, this.diaPoint.ToString());
+            PlayerPrefs.Save();
+            UiDiaPointUpdate();
+            Sound.PlaySe("se_dialog_get_point", -1, 0.7f);
+            // ログインボーナス受取で翌日のリセットを有効にする
+            if (no == 1)
+            {
+                SaveData.Instance.jsonUtility_DAILY_LOGIN_BONUS = 0;
+            }
+        }
+        if (status != SaveData.Instance.jsonUtility_DAILY_MISSION_STATUS[index])
+        {
+            SaveData.Instance.jsonUtility_DAILY_MISSION_STATUS[index] = status;
+            SaveData.Instance.Save();
+        }
+
+        if (missionObj)
+        {
+            missionObj.transform.Find("Label_Title").GetComponent<UILabel>().text = LocalizationManager.Get("MISSION_TITLE_" + no.ToString());
+            missionObj.transform.Find("Label_Progress").GetComponent<UILabel>().text = System.Math.Min(progress, missionTarget[index]).ToString() + " / " + missionTarget[index].ToString();
+            missionObj.transform.Find("Label_Reward").GetComponent<UILabel>().text = "+" + missionRewardDia[index].ToString() + " " + LocalizationManager.Get("UI_DIA_POINT_NAME");
+            missionObj.transform.Find("Label_Status").GetComponent<UILabel>().text = LocalizationManager.Get("MISSION_STATUS_" + status.ToString());
+            missionObj.transform.Find("RewardMenu/Btn_Mission_RewardGet").gameObject.SetActive(status == 1);
+        }
+    }
+
+    //チュートリアルを次のページへ（nextFlgがfalseなら今のページを表示）
+    private void TutorialEventCheck(bool nextFlg = true)
+    {
+        if (nextFlg)
+        {
+            tutorialSelectPageNum++;
+        }
+
+        // 12ページ（スキップ時は20）を過ぎたら終了
+        if (tutorialSelectPageNum >= 12)
+        {
+            tutorialLimitBtnName = string.Empty;
+            if (tutorialSelectPageNum == 12)
+            {
+                TutorialPopup(true);
+            }
+            tutorialSelectPageNum = System.Math.Max(tutorialSelectPageNum, 13);
+            PlayerPrefs.SetInt(Constant.PREF_NAME_TUTORIAL_PAGE_NUM, tutorialSelectPageNum);
+            PlayerPrefs.Save();
+            return;
+        }
+
+        switch (tutorialSelectPageNum)
+        {
+            case 3:
+            case 5:
+            case 7:
+            case 9:
+                tutorialLimitBtnName = "Btn_Growth_LvUp";
+                break;
+            case 4:
+                tutorialLimitBtnName = "BtnItemTab_2";
+                break;
+            case 6:
+                tutorialLimitBtnName = "BtnItemTab_4";
+                break;
+            case 8:
+                tutorialLimitBtnName = "BtnItemTab_3";
+                break;
+            case 10:
+                tutorialLimitBtnName = "BtnItemTab_1";
+                break;
+            case 11:
+                tutorialLimitBtnName = "Btn_Skill_2";
+                break;
+            default:
+                tutorialLimitBtnName = string.Empty;
+                break;
+        }
+        PlayerPrefs.SetInt(Constant.PREF_NAME_TUTORIAL_PAGE_NUM, tutorialSelectPageNum);
+        PlayerPrefs.Save();
+        TutorialPopup(true);
+    }
+
+    //チュートリアルのポップアップ
+    private void TutorialPopup(bool active)
+    {
+        if (!active)
+        {
+            Popups(false);
+            return;
+        }
+        // 0〜3ページは共通の既読数（スキップも含む）、4〜6ページはページ別の既読数
+        int statusTutoLimit = 0;
+        if (tutorialSelectPageNum <= 3)
+        {
+            statusTutoLimit = PlayerPrefs.GetInt(Constant.PREF_NAME_STATUS_TUTORIAL_FLG, 0);
+        }
+        else if (tutorialSelectPageNum <= 6)
+        {
+            statusTutoLimit = PlayerPrefs.GetInt(Constant.PREF_NAME_STATUS_TUTORIAL_FLG + "_" + tutorialSelectPageNum.ToString(), 0);
+        }
+        if (statusTutoLimit > 0)
+        {
+            return;
+        }
+        Popups(true, 5, 0, LocalizationManager.Get("TUTORIAL_MES_" + tutorialSelectPageNum.ToString()));
+    }
+
+    //レビューのお願い
+    private void ReviewPopup(bool active)
+    {
+        popupMenu.transform.Find("0_Common/popup_review").gameObject.SetActive(active);
     }
 }

@@ -1,5 +1,7 @@
 using UnityEngine;
 using System;
+using System.Collections;
+using UnityEngine.Networking;
 using System.Numerics;
 using UnityStandardAssets.ImageEffects;
 
@@ -302,6 +304,9 @@ public partial class GameManager : MonoBehaviour
 				for (int i = 0; i < 5; i++) {
 					SaveData.Instance.jsonUtility_DAILY_MISSION_STATUS [i] = 0;
 				}
+				SaveData.Instance.jsonUtility_DAILY_TAP_COUNT = 0;
+				SaveData.Instance.jsonUtility_DAILY_SKILL_USE_COUNT = 0;
+				SaveData.Instance.jsonUtility_DAILY_PLAY_TIME = "0";
 				SaveData.Instance.jsonUtility_DAILY_LOGIN_BONUS = 1;
 			}
 			if (type == 0) {
@@ -562,6 +567,146 @@ public partial class GameManager : MonoBehaviour
 			break;
 		default:
 			break;
+		}
+	}
+	/// <summary>
+	/// レベルに応じた係数計算（type 0:コスト 1:効果）
+	/// </summary>
+	BigInteger MyMathCoefficient (int coefficient, int lv, int type)
+	{
+		BigInteger coefficientVal = coefficient;
+		if (type == 0) {
+			//コスト = 係数 × 1.15^lv
+			return coefficientVal * BigInteger.Pow (115, lv) / BigInteger.Pow (100, lv);
+		}
+		//効果 = 係数 × lv（MATH_DOUBLE_SPAN_LVごとに2倍）
+		return coefficientVal * lv * BigInteger.Pow (2, lv / Constant.MATH_DOUBLE_SPAN_LV);
+	}
+	/// <summary>
+	/// 購入条件（1:購入可 2:解放条件未達成 3:購入済みのコレクション 4:ポイント不足）
+	/// </summary>
+	int ItemBuyCondition (int itemType, int itemNum, int lv, string cost)
+	{
+		bool openFlg = true;
+		if (itemType == 2) {
+			openFlg = itemNum == 0 ? tapItemLv [0] >= 10 : autoItemLv [itemNum - 1] > 0;
+		} else if (itemType == 3) {
+			openFlg = itemNum == 0 ? collectionItemLv [0] > 0 : pickupItemLv [itemNum - 1] > 0;
+		} else if (itemType == 4) {
+			//コレクションは1回のみ購入
+			if (collectionItemLv [itemNum] > 0) {
+				return 3;
+			}
+			openFlg = itemNum == 0 ? autoItemLv [0] >= 10 : collectionItemLv [itemNum - 1] > 0;
+		}
+		if (!openFlg) {
+			return 2;
+		}
+		BigInteger costVal = new BigInteger (cost, 10);
+		if ((itemType == 4 ? diaPoint : heartPoint) < costVal) {
+			return 4;
+		}
+		return 1;
+	}
+	/// <summary>
+	/// 動画リワード（0:オフライン報酬をもう一度 1:スキルを全て使用可能に）
+	/// </summary>
+	void videoRewardStart (int type)
+	{
+		GameSceneSingleton.Instance.madiationShow ((bool watched) => {
+			if (!watched) {
+				return;
+			}
+			if (type == 0) {
+				heartPoint = heartPoint + returnRewardHeartPoint;
+				returnRewardHeartPoint = 0;
+				UiHeartPointUpdate ();
+			} else if (type == 1) {
+				for (int i = 0; i < 3; i++) {
+					if (skillStatus [i] != 2) {
+						skillStatus [i] = 1;
+						skillCoolDownTime [i] = skillCoolDownTimeLimit [i];
+					}
+				}
+				skillChargeStatus = 0;
+				skillChargeCoolDownTime = 0;
+			}
+		});
+	}
+	/// <summary>
+	/// クラウドへセーブ（type 0:結果をポップアップ 1:表示しない）
+	/// </summary>
+	IEnumerator SaveDataPost (string url, string json, int type)
+	{
+		WWWForm form = new WWWForm ();
+		form.AddField ("json", json);
+		using (UnityWebRequest request = UnityWebRequest.Post (url, form)) {
+			yield return request.SendWebRequest ();
+			bool errorFlg = request.isNetworkError || request.isHttpError;
+			if (errorFlg) {
+				Debug.Log ("CloudSave: " + request.error);
+			}
+			if (type == 0) {
+				Popups (true, 4, 1, LocalizationManager.Get (errorFlg ? "MSG_CLOUD_SAVE_NG" : "MSG_CLOUD_SAVE_OK"));
+			}
+		}
+	}
+	/// <summary>
+	/// クラウドから復元して再読み込み
+	/// </summary>
+	IEnumerator SaveDataDownload (string url)
+	{
+		using (UnityWebRequest request = UnityWebRequest.Get (url)) {
+			yield return request.SendWebRequest ();
+			if (request.isNetworkError || request.isHttpError) {
+				Debug.Log ("CloudRestore: " + request.error);
+				Popups (true, 4, 1, LocalizationManager.Get ("MSG_CLOUD_LOAD_NG"));
+				yield break;
+			}
+			JsonUtility.FromJsonOverwrite (request.downloadHandler.text, SaveData.Instance);
+			SaveData.Instance.Save ();
+			SaveDataToPlayerPrefs ();
+			Time.timeScale = 1.0f;
+			Application.LoadLevel ("MainBonsai");
+		}
+	}
+	/// <summary>
+	/// ユーザータグでセーブ
+	/// </summary>
+	IEnumerator UserTagPost (string url, string json)
+	{
+		WWWForm form = new WWWForm ();
+		form.AddField ("json", json);
+		using (UnityWebRequest request = UnityWebRequest.Post (url, form)) {
+			yield return request.SendWebRequest ();
+			if (request.isNetworkError || request.isHttpError) {
+				Debug.Log ("UserTag: " + request.error);
+				Popups (true, 4, 1, LocalizationManager.Get ("MSG_USER_TAG_NG"));
+			} else {
+				string tag = url.Substring (url.IndexOf ("&himo=") + 6).Split ('&') [0];
+				Popups (true, 4, 1, string.Format (LocalizationManager.Get ("MSG_USER_TAG_OK"), tag));
+			}
+		}
+	}
+	/// <summary>
+	/// SNSシェア
+	/// </summary>
+	IEnumerator Share ()
+	{
+		yield return new WaitForEndOfFrame ();
+		string shareText = string.Format (LocalizationManager.Get ("SHARE_MESSAGE"), IntUnitization (plusTapPoint.ToString ()), LocalizationManager.Get ("BONSAI_GROWTH_RANK_NAME_" + GetBonsaiRank ().ToString ()));
+		NativeShare.Share (shareText);
+	}
+	/// <summary>
+	/// VR（カードボード）表示の切り替え
+	/// </summary>
+	IEnumerator changeCardBoard (bool vrFlg)
+	{
+		googleVRObj.SetActive (vrFlg);
+		yield return null;
+		//VRは横向き、戻ると縦向き
+		if (vrFlg == (Screen.orientation == ScreenOrientation.Portrait)) {
+			ScreenOrientationEvent ();
 		}
 	}
 	#endregion

@@ -3,6 +3,268 @@ using System;
 
 public partial class GameManager : MonoBehaviour {
 
+	#region フィールド
+	//インスペクターで設定
+	public GameObject popupMenu;
+	public GameObject cam3D;
+	public GameObject camEvent3D;
+	public GameObject camera3dObservationObj;
+	public GameObject mainStageObj;
+	public GameObject secondIslandStageObj;
+	public GameObject thirdIslandStageObj;
+	public GameObject fourthIslandStageObj;
+	public GameObject particleStageObj;
+	public GameObject googleVRObj;
+	public GameObject lSystemGenObj;
+
+	//アイテムレベル
+	int[] tapItemLv = new int[1];
+	int[] autoItemLv = new int[15];
+	int[] pickupItemLv = new int[12];
+	int[] collectionItemLv = new int[12];
+
+	//効果とコストの係数
+	float tapItemLvCoefficient = 1f;
+	float costTapItemLvCoefficient = 5f;
+	int[] autoItemLvCoefficient = { 1, 3, 8, 20, 50, 120, 300, 700, 1600, 4000, 9000, 20000, 50000, 120000, 300000 };
+	int[] costAutoItemLvCoefficient = { 10, 60, 300, 1500, 7000, 30000, 120000, 500000, 2000000, 8000000, 30000000, 120000000, 400000000, 1000000000, 2000000000 };
+	int[] pickupItemLvCoefficient = { 5, 12, 30, 70, 160, 400, 900, 2000, 5000, 12000, 30000, 70000 };
+	int[] costPickupItemLvCoefficient = { 50, 400, 3000, 20000, 120000, 700000, 4000000, 20000000, 100000000, 400000000, 1000000000, 2000000000 };
+	//ダイヤで購入（最初の装飾はチュートリアルで無料）
+	int[] costCollectionItemLvCoefficient = { 0, 10, 20, 30, 40, 50, 60, 80, 100, 120, 150, 200 };
+
+	//ポイント
+	BigInteger heartPoint = new BigInteger ("0", 10);
+	BigInteger diaPoint = new BigInteger ("0", 10);
+	BigInteger plusTapPoint = new BigInteger ("1", 10);
+	BigInteger plusAutoPoint = new BigInteger ("1", 10);
+	BigInteger pickItemPlusPoint = new BigInteger ("1", 10);
+	BigInteger returnRewardHeartPoint = new BigInteger ("0", 10);
+	int animalCnt = 0;
+
+	//スキル（0:クールダウン中 1:使用可能 2:発動中）
+	int[] skillStatus = new int[3];
+	float[] skillCoolDownTime = new float[3];
+	float[] skillCoolDownTimeLimit = { 60f, 90f, 120f };
+	float[] skillActiveTime = new float[3];
+	float skillActiveTimeLimit = 30f;
+	float skillChargeCoolDownTime = 0;
+	float skillChargeCoolDownTimeLimit = 300f;
+	int skillChargeStatus = 0;
+
+	//ミッション（ログイン、タップ、スキル、プレイ時間、タップ）
+	long[] missionTarget = { 1, 100, 1, 600, 500 };
+	int[] missionRewardDia = { 5, 10, 10, 10, 20 };
+	bool missionAlertFlg = false;
+
+	//UI
+	string selectedMenu = string.Empty;
+	GameObject comboLabelObj;
+	UILabel comboLabel;
+	GameObject heartPointParentObj;
+	UILabel heartPointLabel;
+	UILabel diaPointLabel;
+	GameObject MenusObj;
+	GameObject skillsMenuObj;
+	GameObject skillStatusObj;
+	GameObject BtnMenuAccordion;
+	GameObject tabsObj;
+	GameObject StatusUIParentObj;
+	GameObject BalloonParentObj;
+	GameObject DebugMenusObj;
+	GameObject[] ScrollViewTypeObjs = new GameObject[4];
+	int selectTab = 1;
+	int popupMode = 0;
+	int gameMode = 0;
+	bool debugMenuShow = false;
+	int debugTypeCnt = 0;
+	int statusBalloonCnt = 0;
+	float onClickingTime = 0;
+	int renzokuLvUpCnt = 0;
+	int lastItemNum = -1;
+	int lastItemType = -1;
+
+	//チュートリアル
+	int tutorialSelectPageNum = 0;
+	int tutorialTapCount = 0;
+	string tutorialLimitBtnName = string.Empty;
+
+	//時間
+	int gameStatus = 0;
+	long now = 0;
+	float autoPointSpan = 1.0f;
+	float autoPointTime = 0;
+	float intervalSaveTime = 0;
+	float pickUpHeartTime = 0;
+	float balloonTime = 0;
+	float secondTime = 0;
+	//レビューをお願いする起動回数
+	const int REVIEW_PLAY_COUNT = 3;
+	#endregion
+
+	#region Unityメッセージ
+	void Start ()
+	{
+		if (Application.loadedLevelName == "Title") {
+			NguiMenuSwitch ("1_Top");
+			return;
+		}
+
+		InitDataGen ();
+		//既存プレイヤーの盆栽はここで生成する
+		lSystemGenObj = GameObject.Find ("LSystemGenObj");
+		if (!lSystemGenObj) {
+			GameObject lSystemObj = (GameObject)Resources.Load ("Prefabs/Bonsai/Gen/LSystemB");
+			lSystemGenObj = (GameObject)Instantiate (lSystemObj, lSystemObj.transform.position, Quaternion.identity);
+			lSystemGenObj.name = "LSystemGenObj";
+		}
+		tutorialSelectPageNum = PlayerPrefs.GetInt (Constant.PREF_NAME_TUTORIAL_PAGE_NUM, 0);
+
+		//起動回数
+		int playCount = PlayerPrefs.GetInt (Constant.PREF_NAME_PLAY_COUNT, 0) + 1;
+		PlayerPrefs.SetInt (Constant.PREF_NAME_PLAY_COUNT, playCount);
+		PlayerPrefs.Save ();
+
+		now = TimeUtil.GetUnixTime (DateTime.Now);
+		NguiMenuSwitch ("2_Play");
+		initDataLoad (0);
+		UiHeartPointUpdate ();
+		UiDiaPointUpdate ();
+		if (playCount == REVIEW_PLAY_COUNT) {
+			ReviewPopup (true);
+		}
+		//チュートリアル中は今のページを表示
+		if (tutorialSelectPageNum < 12) {
+			TutorialEventCheck (false);
+		}
+		EcoMode ();
+		Sound.PlayBgm ("bgm_main", true);
+	}
+
+	void Update ()
+	{
+		if (selectedMenu != "2_Play") {
+			return;
+		}
+		now = TimeUtil.GetUnixTime (DateTime.Now);
+
+		//戻るキー
+		if (Input.GetKeyDown (KeyCode.Escape)) {
+			if (googleVRObj && googleVRObj.activeSelf) {
+				StartCoroutine (changeCardBoard (false));
+			} else if (popupMode == 0) {
+				Popups (true, 8, 0, LocalizationManager.Get ("MSG_QUIT_CONFIRM"));
+			}
+		}
+
+		//ボタン押下直後とポップアップ中はタップしない
+		if (onClickingTime > 0) {
+			onClickingTime -= Time.unscaledDeltaTime;
+		} else if (popupMode == 0) {
+			if (!obj3DTouchPoint ()) {
+				screenTouchPoint ();
+			}
+		}
+
+		float deltaTime = Time.deltaTime;
+		autoPointTime += deltaTime;
+		if (autoPointTime >= autoPointSpan) {
+			autoPointTime -= autoPointSpan;
+			autoPoint ();
+		}
+		intervalSaveTime += deltaTime;
+		if (intervalSaveTime >= 10f) {
+			intervalSaveTime -= 10f;
+			IntervalSave (1);
+			SaveData.Instance.Save ();
+			BonsaiGrowthUpdate ();
+			//夜のスキル中は空を変えない
+			if (skillStatus [0] != 2 && skillStatus [2] != 2) {
+				DayAndNightEvent (0);
+			}
+		}
+		pickUpHeartTime += deltaTime;
+		if (pickUpHeartTime >= 20f) {
+			pickUpHeartTime = 0;
+			PickUpHeartGen ();
+		}
+		balloonTime += deltaTime;
+		if (balloonTime >= 45f) {
+			balloonTime = 0;
+			BallonAdd (1, UnityEngine.Random.Range (1, 6));
+		}
+
+		//スキルの発動時間とクールダウン
+		for (int i = 0; i < 3; i++) {
+			if (skillStatus [i] == 2) {
+				skillActiveTime [i] += deltaTime;
+				if (skillActiveTime [i] >= skillActiveTimeLimit) {
+					skillActiveTime [i] = 0;
+					skillCoolDownTime [i] = 0;
+					skillStatus [i] = 0;
+					skillSpawnEvent ();
+				}
+			} else if (skillStatus [i] == 0) {
+				skillCoolDownTime [i] += deltaTime;
+				if (skillCoolDownTime [i] >= skillCoolDownTimeLimit [i]) {
+					skillCoolDownTime [i] = skillCoolDownTimeLimit [i];
+					skillStatus [i] = 1;
+					StatusBallonAdd (i + 1, "", 1);
+				}
+			}
+		}
+		if (skillChargeStatus == 0) {
+			skillChargeCoolDownTime += deltaTime;
+			if (skillChargeCoolDownTime >= skillChargeCoolDownTimeLimit) {
+				skillChargeCoolDownTime = skillChargeCoolDownTimeLimit;
+				skillChargeStatus = 1;
+			}
+		}
+
+		//1秒ごとにスキル表示とミッションのバッジ
+		secondTime += deltaTime;
+		if (secondTime >= 1f) {
+			secondTime = 0;
+			foreach (Transform skillBtn in skillsMenuObj.transform) {
+				UiSkillUpdate (skillBtn.gameObject, false);
+			}
+			for (int j = 1; j <= 5; j++) {
+				int beforeStatus = SaveData.Instance.jsonUtility_DAILY_MISSION_STATUS [j - 1];
+				UiMissionUpdate (null, 0, j, false);
+				if (beforeStatus == 0 && SaveData.Instance.jsonUtility_DAILY_MISSION_STATUS [j - 1] == 1) {
+					missionAlertFlg = true;
+					popupMenu.transform.Find ("2_Play/Meters/Btn_MissionBoard/BadgeObj").gameObject.SetActive (true);
+				}
+			}
+		}
+	}
+
+	void OnApplicationPause (bool pauseStatus)
+	{
+		if (selectedMenu != "2_Play") {
+			return;
+		}
+		if (pauseStatus) {
+			now = TimeUtil.GetUnixTime (DateTime.Now);
+			IntervalSave (0);
+			SaveData.Instance.Save ();
+		} else {
+			initDataLoad (1);
+			UiHeartPointUpdate ();
+		}
+	}
+
+	void OnApplicationQuit ()
+	{
+		if (selectedMenu != "2_Play") {
+			return;
+		}
+		now = TimeUtil.GetUnixTime (DateTime.Now);
+		IntervalSave (0);
+		SaveData.Instance.Save ();
+	}
+	#endregion
+
 //TAP/AUTO/PICKUPのアイテムレベルに応じたイベント処理
 private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,int type = 0)
 {
