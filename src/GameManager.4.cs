@@ -1165,25 +1165,33 @@ public partial class GameManager : MonoBehaviour
         }
     }
 
-    //チュートリアルを次のページへ（nextFlgがfalseなら今のページを表示）
-    private void TutorialEventCheck(bool nextFlg = true)
+    //チュートリアルを次のページへ
+    private void TutorialEventCheck()
     {
-        if (nextFlg)
-        {
-            tutorialSelectPageNum++;
-        }
+        tutorialSelectPageNum++;
 
         // 12ページ（スキップ時は20）を過ぎたら終了
         if (tutorialSelectPageNum >= 12)
         {
-            tutorialLimitBtnName = string.Empty;
             if (tutorialSelectPageNum == 12)
             {
                 TutorialPopup(true);
             }
+            tutorialLimitBtnName = string.Empty;
             tutorialSelectPageNum = System.Math.Max(tutorialSelectPageNum, 13);
             PlayerPrefs.SetInt(Constant.PREF_NAME_TUTORIAL_PAGE_NUM, tutorialSelectPageNum);
             PlayerPrefs.Save();
+            return;
+        }
+        TutorialPopup(true);
+    }
+
+    //チュートリアルのポップアップ（開く時はページの操作できるボタンも設定）
+    private void TutorialPopup(bool active)
+    {
+        if (!active)
+        {
+            Popups(false);
             return;
         }
 
@@ -1216,17 +1224,7 @@ public partial class GameManager : MonoBehaviour
         }
         PlayerPrefs.SetInt(Constant.PREF_NAME_TUTORIAL_PAGE_NUM, tutorialSelectPageNum);
         PlayerPrefs.Save();
-        TutorialPopup(true);
-    }
 
-    //チュートリアルのポップアップ
-    private void TutorialPopup(bool active)
-    {
-        if (!active)
-        {
-            Popups(false);
-            return;
-        }
         // 0〜3ページは共通の既読数（スキップも含む）、4〜6ページはページ別の既読数
         int statusTutoLimit = 0;
         if (tutorialSelectPageNum <= 3)

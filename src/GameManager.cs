@@ -135,7 +135,7 @@ public partial class GameManager : MonoBehaviour {
 		}
 		//チュートリアル中は今のページを表示
 		if (tutorialSelectPageNum < 12) {
-			TutorialEventCheck (false);
+			TutorialPopup (true);
 		}
 		EcoMode ();
 		Sound.PlayBgm ("bgm_main", true);
