@@ -382,14 +382,15 @@ public partial class GameManager : MonoBehaviour {
                         if (UIButton.current.name.IndexOf("Btn_Growth_Jump10_") != -1)
                         {
                             // Each update is called twice, once without the trailing flag and once
-                            // with it set to true.
+                            // with it set to true; the second redraws the labels at the new level, so
+                            // it prices the single next level (0).
                             UiItemUpdate(btnObj, btnNum, itemNo, 2, 1);
-                            UiItemUpdate(btnObj, btnNum, itemNo, 2, 1, true);
+                            UiItemUpdate(btnObj, btnNum, itemNo, 2, 0, true);
                         }
                         else if (UIButton.current.name.IndexOf("Btn_Growth_Jump100_") != -1)
                         {
                             UiItemUpdate(btnObj, btnNum, itemNo, 2, 2);
-                            UiItemUpdate(btnObj, btnNum, itemNo, 2, 2, true);
+                            UiItemUpdate(btnObj, btnNum, itemNo, 2, 0, true);
                         }
                         else
                         {
@@ -845,6 +846,7 @@ public partial class GameManager : MonoBehaviour {
                     else if (UIButton.current.name.Equals("Btn_Home"))
                     {
                         Time.timeScale = 1.0f;
+                        IntervalSave(0);
                         Application.LoadLevel("Title");
                     }
                     else if (UIButton.current.name.Equals("Btn_MesNext"))

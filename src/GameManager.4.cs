@@ -407,7 +407,7 @@ public partial class GameManager : MonoBehaviour
             beforePoint = preTarget3;
 
             // 次の獲得ポイントのボーナスポイントを取得します
-            BigInteger target3 = MyMathCoefficient(this.pickupItemLvCoefficient[itemNum], lv + 1, 1);
+            BigInteger target3 = MyMathCoefficient(this.pickupItemLvCoefficient[itemNum], this.pickupItemLv[itemNum] + 1, 1);
             nextPoint = target3;
             this.pickItemPlusPoint = prePoint;
         }
@@ -1073,6 +1073,11 @@ public partial class GameManager : MonoBehaviour
             skillStatus[skillNo] = 2;
             skillActiveTime[skillNo] = 0;
             skillSpawnEvent();
+            //使用可能の吹き出しを消す
+            if (StatusUIParentObj.transform.Find("BtnStatusBalloon_Id_" + (skillNo + 1).ToString()))
+            {
+                Destroy(StatusUIParentObj.transform.Find("BtnStatusBalloon_Id_" + (skillNo + 1).ToString()).gameObject);
+            }
             //ホタル：剪定する枝に印をつけて見る
             if (skillNo == 0)
             {

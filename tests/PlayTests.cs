@@ -84,6 +84,7 @@ public class PlayTests : IDisposable
 		Assert.NotNull(s.P.Label("Btn_Growth_Jump10_LvUp/Label_BtnGrowthCost"));
 		s.LvUp(1, 0, "Btn_Growth_Jump10_LvUp");
 		Assert.Equal("Level 13", s.RowLabel(1, 0, "Label_Growth_1_Lv"));
+		Assert.Equal("35", s.RowLabel(1, 0, "Btn_Growth_LvUp/Label_BtnGrowthCost"));
 		Assert.Equal(13, PlayerPrefs.GetInt(Constant.PREF_NAME_ITEMS_TYPE_VAL + "1_0"));
 		Assert.Null(s.P.Label("Btn_Growth_Jump100_LvUp/Label_BtnGrowthCost"));
 

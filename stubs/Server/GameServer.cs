@@ -8,7 +8,7 @@
 //   GET  /usertag?himo=T                              -> the JSON kept under T, or 404
 //
 // Usable in-process (GameServer.Start(port) / Stop()) or as a program:
-//   Server [port]   (else env BONSAI_SERVER_PORT, else 8931); runs until stdin closes or it is killed.
+//   Server [port]   (else env BONSAI_SERVER_PORT, else 8931); runs until Ctrl+C or a kill.
 using System;
 using System.Collections.Generic;
 using System.IO;
