@@ -31,7 +31,7 @@ public static class Constant
 	// ============================================
 	// サーバー（環境変数 BONSAI_SERVER_URL で差し替え可能）
 	// ============================================
-	public static readonly string SERVER_URL = ServerUrl();
+	public static readonly string SERVER_URL = Environment.GetEnvironmentVariable("BONSAI_SERVER_URL") ?? "http://localhost:8931/";
 	// 末尾に uuid を付けて使う
 	public static readonly string MY_SET_API_URL = SERVER_URL + "set?uid=";
 	public static readonly string MY_GET_API_URL = SERVER_URL + "get?uid=";
@@ -83,18 +83,6 @@ public static class Constant
 		"mod_resource_3",
 		"Item_Obj_Res3_Shrine"
 	};
-
-	static string ServerUrl()
-	{
-		string url = Environment.GetEnvironmentVariable("BONSAI_SERVER_URL");
-		if (string.IsNullOrEmpty(url)) {
-			url = "http://localhost:8931/";
-		}
-		if (!url.EndsWith("/")) {
-			url += "/";
-		}
-		return url;
-	}
 
 	static string[] SuffixList()
 	{

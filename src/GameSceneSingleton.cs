@@ -12,11 +12,7 @@ public class GameSceneSingleton : MonoBehaviour
 	{
 		get {
 			if (!instance) {
-				instance = FindObjectOfType<GameSceneSingleton>();
-				if (!instance) {
-					GameObject obj = new GameObject("GameSceneSingleton");
-					instance = obj.AddComponent<GameSceneSingleton>();
-				}
+				instance = new GameObject("GameSceneSingleton").AddComponent<GameSceneSingleton>();
 				DontDestroyOnLoad(instance.gameObject);
 			}
 			return instance;
@@ -44,12 +40,6 @@ public class GameSceneSingleton : MonoBehaviour
 	/// </summary>
 	public void madiationShow(Action<bool> onFinished)
 	{
-		if (!RewardedVideo.IsReady()) {
-			if (onFinished != null) {
-				onFinished(false);
-			}
-			return;
-		}
 		RewardedVideo.Show(onFinished);
 	}
 }

@@ -33,12 +33,15 @@ public class LSystemsB : MonoBehaviour
 
 	void Awake()
 	{
-		SerializableDataLoad(0);
+		//保存済みなら読み込む
+		if (File.Exists(FilePath(0))) {
+			read = JsonUtility.FromJson<LSystemData>(File.ReadAllText(FilePath(0)));
+		}
 	}
 
 	static string FilePath(int slot)
 	{
-		return Path.Combine(Application.persistentDataPath ?? "", "lsystem_" + slot.ToString() + ".json");
+		return Path.Combine(Application.persistentDataPath, "lsystem_" + slot.ToString() + ".json");
 	}
 
 	/// <summary>
@@ -46,48 +49,6 @@ public class LSystemsB : MonoBehaviour
 	/// </summary>
 	public void SerializableDataSave(int slot)
 	{
-		string path = FilePath(slot);
-		string dir = Path.GetDirectoryName(path);
-		if (!string.IsNullOrEmpty(dir)) {
-			Directory.CreateDirectory(dir);
-		}
-		File.WriteAllText(path, JsonUtility.ToJson(read));
-	}
-
-	// ファイルがあれば read に読み込む
-	bool SerializableDataLoad(int slot)
-	{
-		string path = FilePath(slot);
-		if (!File.Exists(path)) {
-			return false;
-		}
-		try {
-			LSystemData data = JsonUtility.FromJson<LSystemData>(File.ReadAllText(path));
-			if (data == null) {
-				return false;
-			}
-			data.RandFloatP2 = Sized(data.RandFloatP2);
-			data.RandFloatP3 = Sized(data.RandFloatP3);
-			data.RandFloatP4 = Sized(data.RandFloatP4);
-			data.RandFloatP5 = Sized(data.RandFloatP5);
-			data.LeafVal = Sized(data.LeafVal);
-			read = data;
-			return true;
-		} catch (Exception e) {
-			Debug.Log("LSystemsB: " + e.Message);
-			return false;
-		}
-	}
-
-	static float[] Sized(float[] array)
-	{
-		if (array != null && array.Length >= LSystemData.SIZE) {
-			return array;
-		}
-		float[] sized = new float[LSystemData.SIZE];
-		if (array != null) {
-			Array.Copy(array, sized, array.Length);
-		}
-		return sized;
+		File.WriteAllText(FilePath(slot), JsonUtility.ToJson(read));
 	}
 }

@@ -86,23 +86,14 @@ public class LSystemsGen : MonoBehaviour
 	/// </summary>
 	public void senteiEvent(int id, float val)
 	{
-		if (id < 0 || id >= LSystemData.SIZE) {
-			return;
-		}
 		LSystemData data = Data();
-		data.LeafVal[id] = Mathf.Clamp(val, 0f, MAX_LEAF);
+		data.LeafVal[id] = val;
 		SetBranchLeaf(id, data.LeafVal[id]);
 		lSystemsB.SerializableDataSave(0);
 	}
 
 	LSystemData Data()
 	{
-		if (!lSystemsB) {
-			lSystemsB = GetComponent<LSystemsB>();
-			if (!lSystemsB) {
-				lSystemsB = gameObject.AddComponent<LSystemsB>();
-			}
-		}
 		return lSystemsB.read;
 	}
 

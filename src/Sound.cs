@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -9,23 +8,19 @@ using UnityEngine;
 public static class Sound
 {
 	static GameObject soundObj;
+	static AudioSource seSource;
 	static AudioSource bgmSource;
-	// チャンネル毎のSE用AudioSource（-1は共用チャンネル）
-	static Dictionary<int, AudioSource> seSources = new Dictionary<int, AudioSource>();
 
 	/// <summary>
-	/// 効果音を鳴らす
+	/// 効果音を鳴らす（チャンネルは共用）
 	/// </summary>
 	public static void PlaySe(string name, int channel, float volume)
 	{
 		if (PlayerPrefs.GetInt("SeMute", 0) == 1) {
 			return;
 		}
-		AudioClip clip = LoadClip(name);
-		if (!clip) {
-			return;
-		}
-		SeSource(channel).PlayOneShot(clip, volume);
+		Prepare();
+		seSource.PlayOneShot(Resources.Load<AudioClip>("Sounds/" + name), volume);
 	}
 
 	/// <summary>
@@ -36,20 +31,13 @@ public static class Sound
 		if (PlayerPrefs.GetInt("BgmMute", 0) == 1) {
 			return;
 		}
-		AudioClip clip = LoadClip(name);
-		if (!clip) {
+		Prepare();
+		if (bgmSource.isPlaying && bgmSource.clip.name == name) {
 			return;
 		}
-		AudioSource source = BgmSource();
-		if (source.isPlaying && source.clip && source.clip.name == clip.name && source.loop == loop) {
-			return;
-		}
-		if (source.isPlaying) {
-			source.Stop();
-		}
-		source.clip = clip;
-		source.loop = loop;
-		source.Play();
+		bgmSource.clip = Resources.Load<AudioClip>("Sounds/" + name);
+		bgmSource.loop = loop;
+		bgmSource.Play();
 	}
 
 	/// <summary>
@@ -57,15 +45,9 @@ public static class Sound
 	/// </summary>
 	public static void StopBgm()
 	{
-		if (!soundObj || !bgmSource) {
-			return;
+		if (bgmSource) {
+			bgmSource.Stop();
 		}
-		bgmSource.Stop();
-	}
-
-	static AudioClip LoadClip(string name)
-	{
-		return Resources.Load<AudioClip>("Sounds/" + name);
 	}
 
 	static void Prepare()
@@ -75,30 +57,7 @@ public static class Sound
 		}
 		soundObj = new GameObject("Sound");
 		Object.DontDestroyOnLoad(soundObj);
+		seSource = soundObj.AddComponent<AudioSource>();
 		bgmSource = soundObj.AddComponent<AudioSource>();
-		seSources.Clear();
-	}
-
-	static AudioSource BgmSource()
-	{
-		Prepare();
-		if (!bgmSource) {
-			bgmSource = soundObj.AddComponent<AudioSource>();
-		}
-		return bgmSource;
-	}
-
-	static AudioSource SeSource(int channel)
-	{
-		Prepare();
-		if (channel < 0) {
-			channel = -1;
-		}
-		AudioSource source;
-		if (!seSources.TryGetValue(channel, out source) || !source) {
-			source = soundObj.AddComponent<AudioSource>();
-			seSources[channel] = source;
-		}
-		return source;
 	}
 }

@@ -20,7 +20,7 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float timeScale { get; set; } = 1f;
-		public static int frameCount { get; private set; }
+		internal static int frameCount { get; private set; }
 
 		internal static void Advance(float dt)
 		{
@@ -107,7 +107,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static void SetString(string key, string value) { values[key] = value ?? ""; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
 
 		// File: { "key": { "int": 1 } | { "float": 0.5 } | { "string": "text" } }
@@ -191,7 +190,6 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static bool mouseUp;
-		internal static bool mouseDown;
 		internal static bool escape;
 
 		public static Vector3 mousePosition { get; internal set; }
@@ -199,11 +197,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button)
 		{
 			return button == 0 && mouseUp;
-		}
-
-		public static bool GetMouseButtonDown(int button)
-		{
-			return button == 0 && mouseDown;
 		}
 
 		public static bool GetKeyDown(KeyCode key)
@@ -214,7 +207,6 @@ namespace UnityEngine
 		internal static void Clear()
 		{
 			mouseUp = false;
-			mouseDown = false;
 			escape = false;
 		}
 	}

@@ -54,7 +54,6 @@ namespace UnityEngine.Networking
 		public bool isNetworkError { get; private set; }
 		public bool isHttpError { get; private set; }
 		public string error { get; private set; }
-		public long responseCode { get; private set; }
 		public DownloadHandler downloadHandler { get; } = new DownloadHandler();
 
 		public UnityWebRequestAsyncOperation SendWebRequest()
@@ -66,7 +65,7 @@ namespace UnityEngine.Networking
 					}
 					using (HttpResponseMessage response = client.Send(request))
 					using (StreamReader reader = new StreamReader(response.Content.ReadAsStream())) {
-						responseCode = (long)response.StatusCode;
+						long responseCode = (long)response.StatusCode;
 						downloadHandler.text = reader.ReadToEnd();
 						if (responseCode >= 400) {
 							isHttpError = true;

@@ -96,17 +96,6 @@ namespace UnityEngine
 			go.keepOnLoad = true;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			foreach (GameObject go in Runtime.Walk(true)) {
-				foreach (Component c in go.components) {
-					if (c is T found) {
-						return found;
-					}
-				}
-			}
-			return null;
-		}
 	}
 
 	public sealed class GameObject : Object
@@ -340,11 +329,6 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			return Runtime.StartCoroutine(this, routine);
-		}
-
-		public void StopAllCoroutines()
-		{
-			Runtime.StopCoroutines(this);
 		}
 
 		public void Invoke(string methodName, float time)

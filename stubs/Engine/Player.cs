@@ -55,7 +55,6 @@ namespace UnityStub
 
 		public void Tap()
 		{
-			Input.mouseDown = true;
 			Input.mouseUp = true;
 			Frame();
 		}
@@ -85,7 +84,6 @@ namespace UnityStub
 			if (!button) {
 				return false;
 			}
-			Input.mouseDown = true;
 			Input.mouseUp = true;
 			Runtime.Frame(1f / fps, () => {
 				UIButton.current = button;

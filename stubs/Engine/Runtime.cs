@@ -207,16 +207,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner)
-		{
-			foreach (Coroutine c in coroutines) {
-				if (ReferenceEquals(c.owner, owner)) {
-					c.stopped = true;
-				}
-			}
-			coroutines.RemoveAll(c => c.stopped);
-		}
-
 		internal static void AddInvoke(MonoBehaviour owner, string method, float time)
 		{
 			if (Alive(owner)) {
