@@ -51,10 +51,7 @@ public class PlayTests : IDisposable
 	public void HeartsEarnedOfflineAreAddedAndTold()
 	{
 		s.Returning(Session.Item(1, 0, 10), Session.Item(2, 0, 1));
-		s.P.Quit();
-		PlayerPrefs.SetString(Constant.PREF_NAME_PROGRESS_TIME, (Session.Now() - 100).ToString());
-		PlayerPrefs.Save();
-		s.Launch();
+		s.ComeBackLater(Constant.PREF_NAME_PROGRESS_TIME, 100);
 		long hearts = long.Parse(s.Hearts);
 		Assert.InRange(hearts, 200, 210);
 		Assert.Contains("♥" + hearts, s.Body(1));
@@ -242,17 +239,11 @@ public class PlayTests : IDisposable
 		s.Returning(Session.Item(1, 0, 1), (Constant.PREF_NAME_HEART_POINT, "1000"));
 		Assert.Null(s.P.Find("Branch_5"));
 		Assert.Equal("Seedling", s.RowLabel(1, 0, "Label_Growth_Rank"));
-		s.P.Quit();
-		PlayerPrefs.SetString(Constant.PREF_NAME_GROWTH_POINT_TIME, (Session.Now() - 2 * Constant.TIME_TO_GROWTH_POINT_UNIT).ToString());
-		PlayerPrefs.Save();
-		s.Launch();
+		s.ComeBackLater(Constant.PREF_NAME_GROWTH_POINT_TIME, 2 * Constant.TIME_TO_GROWTH_POINT_UNIT);
 		Assert.NotNull(s.P.Find("Branch_6"));
 		Assert.Null(s.P.Find("Branch_7"));
 
-		s.P.Quit();
-		PlayerPrefs.SetString(Constant.PREF_NAME_GROWTH_POINT_TIME, (Session.Now() - 10 * Constant.TIME_TO_GROWTH_POINT_UNIT).ToString());
-		PlayerPrefs.Save();
-		s.Launch();
+		s.ComeBackLater(Constant.PREF_NAME_GROWTH_POINT_TIME, 10 * Constant.TIME_TO_GROWTH_POINT_UNIT);
 		Assert.NotNull(s.P.Find("Branch_9"));
 		Assert.Null(s.P.Find("Branch_10"));
 		Assert.Equal(LocalizationManager.Get("BONSAI_GROWTH_RANK_NAME_1"), s.RowLabel(1, 0, "Label_Growth_Rank"));

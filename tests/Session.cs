@@ -57,11 +57,25 @@ public class Session : IDisposable
 		}
 		PlayerPrefs.Save();
 		Launch();
+		// a second may have passed since the quit, which pays auto items' offline income
+		if (Active("MenuType_1"))
+		{
+			Click("Btn_PopupMenuType_1_Left");
+		}
 	}
 
 	public void Restart()
 	{
 		P.Quit();
+		Launch();
+	}
+
+	// Quits and starts again as if the time saved under `timeKey` were `seconds` earlier.
+	public void ComeBackLater(string timeKey, long seconds)
+	{
+		P.Quit();
+		PlayerPrefs.SetString(timeKey, (Now() - seconds).ToString());
+		PlayerPrefs.Save();
 		Launch();
 	}
 

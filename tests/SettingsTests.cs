@@ -142,11 +142,20 @@ public class SettingsTests : IDisposable
 		s.Click("Btn_DebugLevelHigh");
 		Assert.Equal("Level 200", s.RowLabel(1, 0, "Label_Growth_1_Lv"));
 		Assert.Equal(200, PlayerPrefs.GetInt(Constant.PREF_NAME_ITEMS_TYPE_VAL + "2_14"));
+		// the reload may bring the offline reward of the new levels
+		if (s.Active("Popup_Switch"))
+		{
+			s.Click("Btn_PopupMenuType_1_Left");
+		}
 		s.Click("Btn_DebugMenusShow");
 		s.Click("Btn_DebugLevelHigh2");
 		Assert.Equal("Level 2000", s.RowLabel(1, 0, "Label_Growth_1_Lv"));
-		Assert.Equal("100", s.Hearts);
+		Assert.Equal("100", PlayerPrefs.GetString(Constant.PREF_NAME_HEART_POINT));
 
+		if (s.Active("Popup_Switch"))
+		{
+			s.Click("Btn_PopupMenuType_1_Left");
+		}
 		s.Click("Btn_DebugMenusShow");
 		s.Click("Btn_DebugGrowthReset");
 		Assert.Equal(LocalizationManager.Get("TUTORIAL_MES_0"), s.Body(5));

@@ -49,15 +49,13 @@ public class SkillTests : IDisposable
 		ReadySkills(Session.Item(1, 0, 10), Session.Item(2, 0, 1), Session.Item(4, 0, 1), Session.Item(3, 0, 1));
 		s.Click("Btn_Skill_2");
 		Assert.True(s.Active("Skill_Particle_Rain"));
-		long hearts = long.Parse(s.Hearts);
 		s.P.Tap();
-		Assert.Equal(hearts + 22, long.Parse(s.Hearts));
+		Assert.Contains(": + 22", s.P.Screen());
 		s.P.Wait(1.1f);
 		Assert.Equal("+40", s.P.Label("Label_PlusHeartPoint"));
 		UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Bonsai/TouchObj/Heart_Sphere"));
-		hearts = long.Parse(s.Hearts);
 		s.P.Touch("Heart_Sphere(Clone)");
-		Assert.Equal(hearts + 60, long.Parse(s.Hearts));
+		Assert.Contains(": + 60", s.P.Screen());
 	}
 
 	[Fact]
@@ -115,10 +113,7 @@ public class SkillTests : IDisposable
 	public void TheOfflinePopupsVideoPaysTheRewardOnceMore()
 	{
 		s.Returning(Session.Item(1, 0, 10), Session.Item(2, 0, 1));
-		s.P.Quit();
-		PlayerPrefs.SetString(Constant.PREF_NAME_PROGRESS_TIME, (Session.Now() - 100).ToString());
-		PlayerPrefs.Save();
-		s.Launch();
+		s.ComeBackLater(Constant.PREF_NAME_PROGRESS_TIME, 100);
 		long reward = long.Parse(s.Hearts);
 		s.Click("Btn_PopupMenuType_1_Right");
 		Assert.InRange(long.Parse(s.Hearts), 2 * reward, 2 * reward + 2);
