@@ -1,5 +1,6 @@
 using System;
 using System.Net.Http;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -20,9 +21,9 @@ public class CloudTests : IDisposable
 		GameServer.Stop();
 	}
 
-	static HttpResponseMessage Get(string url)
+	static Task<HttpResponseMessage> Get(string url)
 	{
-		return http.GetAsync(Constant.SERVER_URL + url).Result;
+		return http.GetAsync(Constant.SERVER_URL + url);
 	}
 
 	void EarnAndSave(int taps)
@@ -34,12 +35,12 @@ public class CloudTests : IDisposable
 	}
 
 	[Fact]
-	public void CloudSaveKeepsTheHeartsOnTheServer()
+	public async Task CloudSaveKeepsTheHeartsOnTheServer()
 	{
 		s.NewGame();
 		EarnAndSave(5);
 		Assert.Equal(LocalizationManager.Get("MSG_CLOUD_SAVE_OK"), s.Body(4));
-		string json = Get("get?uid=" + Uri.EscapeDataString(PlayerPrefs.GetString(Constant.PREF_NAME_UUID))).Content.ReadAsStringAsync().Result;
+		string json = await (await Get("get?uid=" + Uri.EscapeDataString(PlayerPrefs.GetString(Constant.PREF_NAME_UUID)))).Content.ReadAsStringAsync();
 		Assert.Equal("5", JsonUtility.FromJson<SaveData>(json).jsonUtility_PREF_NAME_HEART_POINT);
 	}
 
@@ -62,7 +63,7 @@ public class CloudTests : IDisposable
 	}
 
 	[Fact]
-	public void UserTagSavesUnderTheTagOnTheButton()
+	public async Task UserTagSavesUnderTheTagOnTheButton()
 	{
 		s.NewGame();
 		s.Click("Btn_Stop");
@@ -70,7 +71,7 @@ public class CloudTests : IDisposable
 		string tag = s.P.Find("Btn_PopupMenuType_3_UserTag/Label").GetComponent<UILabel>().text;
 		Assert.StartsWith("Tag:", tag);
 		Assert.Equal(string.Format(LocalizationManager.Get("MSG_USER_TAG_OK"), tag.Substring(4)), s.Body(4));
-		Assert.True(Get("usertag?himo=" + tag.Substring(4)).IsSuccessStatusCode);
+		Assert.True((await Get("usertag?himo=" + tag.Substring(4))).IsSuccessStatusCode);
 	}
 
 	[Fact]
