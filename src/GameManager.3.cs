@@ -792,6 +792,7 @@ public partial class GameManager : MonoBehaviour {
 
                         else if (UIButton.current.name == "Btn_PopupMenuType_3_CloudSave")
                         {
+                            IntervalSave(0);
                             CloudSave(0);
 
                         }

@@ -1031,6 +1031,12 @@ public partial class GameManager : MonoBehaviour
         yield return null;
     }
 
+    //盆栽ランク（成長に合わせる）
+    private void UiBonsaiRankUpdate()
+    {
+        ScrollViewTypeObjs[0].transform.Find("UIGrid/Item_0/UnLockMenu/Label_Growth_Rank").GetComponent<UILabel>().text = LocalizationManager.Get("BONSAI_GROWTH_RANK_NAME_" + GetBonsaiRank().ToString());
+    }
+
     //アイテムのサムネイル
     private void UiItemThumbChange(GameObject modeMenu, int itemType, int itemNo)
     {

@@ -453,6 +453,7 @@ public partial class GameManager : MonoBehaviour
                 cacheAnalysisLength = cacheAnalysisLength + cachePlusNumberSegment;
             }
             lSystemGenObj.GetComponent<LSystemsGen>().growthEvent(cacheAnalysisLength, growthPointTime);
+            UiBonsaiRankUpdate();
 
             // The growth clock restarts at now on every call, so leftover time survives only
             // through the cached point value.

@@ -119,6 +119,10 @@ public partial class GameManager : MonoBehaviour {
 			lSystemGenObj.name = "LSystemGenObj";
 		}
 		tutorialSelectPageNum = PlayerPrefs.GetInt (Constant.PREF_NAME_TUTORIAL_PAGE_NUM, 0);
+		//タブ1で始まるので、別のタブで操作するページはタブを選ぶページからやり直す
+		if (tutorialSelectPageNum == 5 || tutorialSelectPageNum == 7 || tutorialSelectPageNum == 9) {
+			tutorialSelectPageNum--;
+		}
 
 		//起動回数
 		int playCount = PlayerPrefs.GetInt (Constant.PREF_NAME_PLAY_COUNT, 0) + 1;

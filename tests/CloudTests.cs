@@ -29,7 +29,6 @@ public class CloudTests : IDisposable
 	void EarnAndSave(int taps)
 	{
 		s.Tap(taps);
-		s.P.Wait(10f);
 		s.Click("Btn_Stop");
 		s.Click("Btn_PopupMenuType_3_CloudSave");
 	}

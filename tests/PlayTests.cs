@@ -236,7 +236,7 @@ public class PlayTests : IDisposable
 	[Fact]
 	public void TheTreeGrowsWithTimeUpToTheTapLevelsLimit()
 	{
-		s.Returning(Session.Item(1, 0, 1), (Constant.PREF_NAME_HEART_POINT, "1000"));
+		s.Returning(Session.Item(1, 0, 1));
 		Assert.Null(s.P.Find("Branch_5"));
 		Assert.Equal("Seedling", s.RowLabel(1, 0, "Label_Growth_Rank"));
 		s.ComeBackLater(Constant.PREF_NAME_GROWTH_POINT_TIME, 2 * Constant.TIME_TO_GROWTH_POINT_UNIT);

@@ -39,6 +39,10 @@ public class TutorialTests : IDisposable
 		Assert.False(s.Active("ScrollView_Type3"));
 		s.Click("BtnItemTab_2");
 		Page(5);
+		// a restart opens tab 1, so the page asks for its tab again
+		s.Restart();
+		s.Click("BtnItemTab_2");
+		Assert.True(s.Active("ScrollView_Type2"));
 		s.Tap(30);
 		for (int i = 0; i < 10; i++)
 		{
