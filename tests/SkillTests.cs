@@ -114,9 +114,11 @@ public class SkillTests : IDisposable
 	{
 		s.Returning(Session.Item(1, 0, 10), Session.Item(2, 0, 1));
 		s.ComeBackLater(Constant.PREF_NAME_PROGRESS_TIME, 100);
-		long reward = long.Parse(s.Hearts);
+		long reward = long.Parse(s.Body(1).Substring(s.Body(1).IndexOf('♥') + 1).TrimEnd('.'));
+		long before = long.Parse(s.Hearts);
 		s.Click("Btn_PopupMenuType_1_Right");
-		Assert.InRange(long.Parse(s.Hearts), 2 * reward, 2 * reward + 2);
+		// one auto tick of 2 may fall in the click's wait
+		Assert.InRange(long.Parse(s.Hearts) - before, reward, reward + 2);
 	}
 
 	[Fact]
