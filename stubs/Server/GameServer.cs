@@ -4,7 +4,7 @@
 //
 //   POST /set?uid=U&pc=N             form field json  -> keeps the JSON for U, "OK"
 //   GET  /get?uid=U                                   -> the JSON kept for U, or 404
-//   POST /usertag?uid=U&himo=T&pc=N  form field json  -> keeps the JSON under tag T (and T -> U), "OK"
+//   POST /usertag?uid=U&himo=T&pc=N  form field json  -> keeps the JSON under tag T, "OK"
 //   GET  /usertag?himo=T                              -> the JSON kept under T, or 404
 //
 // Usable in-process (GameServer.Start(port) / Stop()) or as a program:
@@ -28,8 +28,6 @@ public static class GameServer
 	static readonly Dictionary<string, string> saves = new Dictionary<string, string>();
 	// tag -> save JSON
 	static readonly Dictionary<string, string> tagSaves = new Dictionary<string, string>();
-	// tag -> uid
-	static readonly Dictionary<string, string> tagUsers = new Dictionary<string, string>();
 
 	/// <summary>
 	/// Starts listening on http://localhost:port/ with empty storage (stops a running instance first).
@@ -43,7 +41,6 @@ public static class GameServer
 		lock (sync) {
 			saves.Clear();
 			tagSaves.Clear();
-			tagUsers.Clear();
 			listener = l;
 		}
 		loopThread = new Thread(() => Loop(l));
@@ -122,23 +119,25 @@ public static class GameServer
 			HttpListenerRequest req = ctx.Request;
 			string path = req.Url.AbsolutePath.TrimEnd('/');
 			string method = req.HttpMethod;
-			if (path == "/set" && method == "POST") {
-				string uid = req.QueryString["uid"];
+			// /set and /get keep a save per uid, /usertag per tag (himo)
+			bool isUserTag = path == "/usertag";
+			Dictionary<string, string> store = isUserTag ? tagSaves : saves;
+			string key = req.QueryString[isUserTag ? "himo" : "uid"];
+			if (method == "POST" && (path == "/set" || isUserTag)) {
 				string json = FormField(req, "json");
-				if (string.IsNullOrEmpty(uid) || json == null) {
+				if (string.IsNullOrEmpty(key) || json == null) {
 					status = 400;
-					body = "uid and json are required";
+					body = (isUserTag ? "himo" : "uid") + " and json are required";
 				} else {
 					lock (sync) {
-						saves[uid] = json;
+						store[key] = json;
 					}
 				}
-			} else if (path == "/get" && method == "GET") {
-				string uid = req.QueryString["uid"];
+			} else if (method == "GET" && (path == "/get" || isUserTag)) {
 				string json = null;
 				lock (sync) {
-					if (!string.IsNullOrEmpty(uid)) {
-						saves.TryGetValue(uid, out json);
+					if (!string.IsNullOrEmpty(key)) {
+						store.TryGetValue(key, out json);
 					}
 				}
 				if (json == null) {
@@ -147,36 +146,6 @@ public static class GameServer
 				} else {
 					body = json;
 				}
-			} else if (path == "/usertag" && method == "POST") {
-				string uid = req.QueryString["uid"];
-				string tag = req.QueryString["himo"];
-				string json = FormField(req, "json");
-				if (string.IsNullOrEmpty(uid) || string.IsNullOrEmpty(tag) || json == null) {
-					status = 400;
-					body = "uid, himo and json are required";
-				} else {
-					lock (sync) {
-						tagSaves[tag] = json;
-						tagUsers[tag] = uid;
-					}
-				}
-			} else if (path == "/usertag" && method == "GET") {
-				string tag = req.QueryString["himo"];
-				string json = null;
-				lock (sync) {
-					if (!string.IsNullOrEmpty(tag)) {
-						tagSaves.TryGetValue(tag, out json);
-					}
-				}
-				if (json == null) {
-					status = 404;
-					body = "Not Found";
-				} else {
-					body = json;
-				}
-			} else if (path == "/set" || path == "/get" || path == "/usertag") {
-				status = 405;
-				body = "Method Not Allowed";
 			} else {
 				status = 404;
 				body = "Not Found";
