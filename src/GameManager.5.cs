@@ -625,7 +625,6 @@ public partial class GameManager : MonoBehaviour
 			} else if (type == 1) {
 				for (int i = 0; i < 3; i++) {
 					if (skillStatus [i] != 2) {
-						skillStatus [i] = 1;
 						skillCoolDownTime [i] = skillCoolDownTimeLimit [i];
 					}
 				}

@@ -58,8 +58,11 @@ public class PlayTests : IDisposable
 
 		s.Click("Btn_PopupMenuType_1_Left");
 		s.P.Pause();
-		PlayerPrefs.SetString(Constant.PREF_NAME_PROGRESS_TIME, (Session.Now() - 50).ToString());
 		long paused = long.Parse(s.Hearts);
+		// a paused app runs no frames, so no auto income
+		s.P.Wait(3f);
+		Assert.Equal(paused, long.Parse(s.Hearts));
+		PlayerPrefs.SetString(Constant.PREF_NAME_PROGRESS_TIME, (Session.Now() - 50).ToString());
 		s.P.Resume();
 		Assert.InRange(long.Parse(s.Hearts) - paused, 100, 110);
 	}

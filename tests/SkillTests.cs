@@ -105,6 +105,7 @@ public class SkillTests : IDisposable
 		for (int i = 1; i <= 3; i++)
 		{
 			Assert.Equal(LocalizationManager.Get("SKILL_STATUS_READY"), s.P.Label("Btn_Skill_" + i + "/Label"));
+			Assert.NotNull(s.P.Label("StatusMenus/BtnStatusBalloon_Id_" + i + "/Label"));
 		}
 		Assert.EndsWith("%", s.P.Label("Btn_Skill_Charge/Label"));
 	}

@@ -9,6 +9,7 @@ namespace UnityStub
 	public class Player
 	{
 		readonly float fps;
+		bool paused;
 
 		// A fresh app process: every object goes (DontDestroyOnLoad ones too) and the engine's state is reset.
 		public Player(string persistentDataPath, string contentPath = null, float fps = 30)
@@ -44,11 +45,11 @@ namespace UnityStub
 			Runtime.Frame(1f / fps, null);
 		}
 
-		// Frames until `seconds` of unscaled time have passed (at least one).
+		// Frames until `seconds` of unscaled time have passed (at least one); none while the app is paused.
 		public void Wait(float seconds)
 		{
 			int frames = Math.Max(1, (int)Math.Ceiling(seconds * fps - 1e-3));
-			for (int i = 0; i < frames && !HasQuit; i++) {
+			for (int i = 0; i < frames && !HasQuit && !paused; i++) {
 				Frame();
 			}
 		}
@@ -107,11 +108,12 @@ namespace UnityStub
 		public void Pause()
 		{
 			Runtime.SendAll("OnApplicationPause", true);
-			Frame();
+			paused = true;
 		}
 
 		public void Resume()
 		{
+			paused = false;
 			Runtime.SendAll("OnApplicationPause", false);
 			Frame();
 		}
