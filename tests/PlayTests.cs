@@ -52,9 +52,10 @@ public class PlayTests : IDisposable
 	{
 		s.Returning(Session.Item(1, 0, 10), Session.Item(2, 0, 1));
 		s.ComeBackLater(Constant.PREF_NAME_PROGRESS_TIME, 100);
-		long hearts = long.Parse(s.Hearts);
-		Assert.InRange(hearts, 200, 210);
-		Assert.Contains("♥" + hearts, s.Body(1));
+		long reward = long.Parse(s.Body(1).Substring(s.Body(1).IndexOf('♥') + 1).TrimEnd('.'));
+		Assert.InRange(reward, 200, 210);
+		// the hearts shown may hold one auto tick of 2 after the reward
+		Assert.InRange(long.Parse(s.Hearts), reward, reward + 2);
 
 		s.Click("Btn_PopupMenuType_1_Left");
 		s.P.Pause();
