@@ -400,17 +400,12 @@ public partial class GameManager : MonoBehaviour {
                         }
 
 
-                        // A run of level-ups is counted only while the same item of the same type
-                        // is pressed again. Switching item or tab restarts the count at 0 and
-                        // refreshes the x10/x100 buttons.
+                        // The single level-up above counts the run of presses. Switching item or
+                        // tab restarts the count at 0 and refreshes the x10/x100 buttons.
                         if (lastItemNum != itemNo || lastItemType != btnNum)
                         {
                             renzokuLvUpCnt = 0;
                             itemCost10Cost100BtnUpdate();
-                        }
-                        else
-                        {
-                            renzokuLvUpCnt++;
                         }
 
                         // These are stored after the comparison above, so the next press is

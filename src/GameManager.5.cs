@@ -137,7 +137,7 @@ public partial class GameManager : MonoBehaviour
 	/// 今日の日付とセーブの中の日付が一致しているか
 	/// </summary>
 	/// <returns></returns>
-	bool DateUpdate ()
+	bool DateUpdate (bool saveFlg = true)
 	{
 		DateTime nowDateTimeData = TimeUtil.GetDateTime (now);
 		int todayint = 0;
@@ -153,7 +153,10 @@ public partial class GameManager : MonoBehaviour
 			// false and keeps the stored date.
 			int prefsint = todayint - PlayerPrefs.GetInt (Constant.PREF_NAME_DAILY_SAVE_DATE);
 			if (prefsint > 0) {
-				PlayerPrefs.SetInt (Constant.PREF_NAME_DAILY_SAVE_DATE, todayint);
+				// saveFlg false only compares, and leaves the new day for the next check.
+				if (saveFlg) {
+					PlayerPrefs.SetInt (Constant.PREF_NAME_DAILY_SAVE_DATE, todayint);
+				}
 				return true;
 			} else {
 				return false;
@@ -174,9 +177,9 @@ public partial class GameManager : MonoBehaviour
 			PlayerPrefs.SetFloat (Constant.PREF_NAME_SKILL_EACH_CHARGE_PROGRESS + i.ToString () + "_", skillCoolDownTime [i]);
 		}
 		PlayerPrefs.SetFloat (Constant.PREF_NAME_SKILL_CHARGE_PROGRESS, skillChargeCoolDownTime);
-		// DateUpdate also writes today's date when the day changes, so calling it here consumes
-		// the rollover before initDataLoad's own check can see it.
-		if (DateUpdate () == false && type == 1) {
+		// Only compares the dates, so initDataLoad's daily reset still sees a new day; no play time
+		// is added from the new day until that reset.
+		if (DateUpdate (false) == false && type == 1) {
 			// Adds a fixed 10 per call, so it assumes type 1 is used on a 10-unit interval; the
 			// stored value must parse as a long.
 			long playTime = long.Parse (SaveData.Instance.jsonUtility_DAILY_PLAY_TIME) + 10;
@@ -228,20 +231,20 @@ public partial class GameManager : MonoBehaviour
 				// Elapsed seconds since the last IntervalSave; negative if the device clock went
 				// back.
 				BigInteger tmpNoLimit = new BigInteger ((now - getSaveTimeStamp (Constant.PREF_NAME_PROGRESS_TIME)).ToString (), 10);
-				// The elapsed value is divided by 1000 before being added to cooldowns, and a
-				// negative elapsed time fills the charge to its limit instead of reducing it.
-				if (skillChargeCoolDownTimeLimit < float.Parse (tmpNoLimit.ToString ()) / 1000 || float.Parse (tmpNoLimit.ToString ()) < 0) {
+				// The elapsed seconds are added to the cooldowns, and a negative elapsed time
+				// fills the charge to its limit instead of reducing it.
+				if (skillChargeCoolDownTimeLimit < float.Parse (tmpNoLimit.ToString ()) || float.Parse (tmpNoLimit.ToString ()) < 0) {
 					skillChargeCoolDownTime = skillChargeCoolDownTimeLimit;
 				} else {
-					skillChargeCoolDownTime = (float)skillChargeCoolDownTime + (float.Parse (tmpNoLimit.ToString ()) / 1000);
+					skillChargeCoolDownTime = (float)skillChargeCoolDownTime + (float.Parse (tmpNoLimit.ToString ()));
 				}
 				for (int i = 0; i < 3; i++) {
 					// Only skills whose status is 0 accumulate offline cooldown.
 					if (skillStatus [i] == 0) {
-						if (skillCoolDownTimeLimit [i] < float.Parse (tmpNoLimit.ToString ()) / 1000 || float.Parse (tmpNoLimit.ToString ()) < 0) {
+						if (skillCoolDownTimeLimit [i] < float.Parse (tmpNoLimit.ToString ()) || float.Parse (tmpNoLimit.ToString ()) < 0) {
 							skillCoolDownTime [i] = skillCoolDownTimeLimit [i];
 						} else {
-							skillCoolDownTime [i] = (float)skillCoolDownTime [i] + (float.Parse (tmpNoLimit.ToString ()) / 1000);
+							skillCoolDownTime [i] = (float)skillCoolDownTime [i] + (float.Parse (tmpNoLimit.ToString ()));
 						}
 					}
 				}
@@ -395,7 +398,7 @@ public partial class GameManager : MonoBehaviour
 		if (tmpCnt < 5) {
 			bonsaiRank = 0;
 
-		} else if (tmpCnt >= 5 && tmpCnt <= 10) { 
+		} else if (tmpCnt >= 5 && tmpCnt < 10) { 
 			bonsaiRank = 1;
 
 		} else if (tmpCnt >= 10 && tmpCnt < 15) {
@@ -429,8 +432,7 @@ public partial class GameManager : MonoBehaviour
             //0~1の成長ポイントデータ溜まり期間をとる。
             int cachePlusGrowthPointData = PlayerPrefs.GetInt(Constant.PREF_NAME_GROWTH_POINT, 0);
             growthPointTime += cachePlusGrowthPointData;
-            // Whole growth units elapsed. When at least one unit is reached, the remainder is
-            // dropped, not carried over.
+            // Whole growth units elapsed. The remainder is kept for the next call.
             int cacheAnalysisLength = (int)(growthPointTime / Constant.TIME_TO_GROWTH_POINT_UNIT);
             if (cacheAnalysisLength < 1)
             {
@@ -438,7 +440,7 @@ public partial class GameManager : MonoBehaviour
             }
             else
             {
-                PlayerPrefs.SetInt(Constant.PREF_NAME_GROWTH_POINT, 0);
+                PlayerPrefs.SetInt(Constant.PREF_NAME_GROWTH_POINT, (int)(growthPointTime % Constant.TIME_TO_GROWTH_POINT_UNIT));
             }
             int cachePlusNumberSegment = PlayerPrefs.GetInt(Constant.PREF_NAME_GROWTH_NUMBER_SEGMENT_ADD, 0);
 

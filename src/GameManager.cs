@@ -393,8 +393,8 @@ private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,in
 					{
 						//効果音
 						Sound.PlaySe("se_pon_1",-1,0.7f);
-						// Widens the zoom limit to -40 only on a live level-up, not when
-						// restoring.
+						// Widens the zoom limit to -40, unless it is already wider, only on a live
+						// level-up, not when restoring.
 						ZoomAnimEvent(-40,0);
 					}
 				}
@@ -1179,11 +1179,9 @@ private void ZoomAnimEvent(float toZoomOutLimit,int type = 0)
 		easeType = "easeOutQuad";
 	}
 
-	// The read value is overwritten at once; only the comparison with the current limit below
-	// matters.
 	float nowCameraZoomLimit = camera3dObservationObj.GetComponent<ObservationCamera>().cameraMaxZoomOut;
-	//限界のアップデート
-	nowCameraZoomLimit = toZoomOutLimit;
+	//限界のアップデート（広い方の限界を残す）
+	nowCameraZoomLimit = Mathf.Min(nowCameraZoomLimit, toZoomOutLimit);
 	//レベルアップに応じてズーム率調整
 	if(nowCameraZoomLimit != camera3dObservationObj.GetComponent<ObservationCamera>().cameraMaxZoomOut)
 	{

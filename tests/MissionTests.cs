@@ -59,14 +59,16 @@ public class MissionTests : IDisposable
 		s.Click("Mission_Daily_2/RewardMenu/Btn_Mission_RewardGet");
 		Assert.Equal(0, SaveData.Instance.jsonUtility_DAILY_LOGIN_BONUS);
 		s.Click("Btn_PopupMenu_Close");
-		s.P.Quit();
+		// the day changes while the game is open: the interval save and the quit keep it new
 		DateTime yesterday = DateTime.Now.AddDays(-1);
 		PlayerPrefs.SetInt(Constant.PREF_NAME_DAILY_SAVE_DATE, yesterday.Year * 10000 + yesterday.Month * 100 + yesterday.Day);
-		PlayerPrefs.Save();
+		s.P.Wait(10.1f);
+		s.P.Quit();
 
 		s.Launch();
 		Assert.Equal(new[] { 0, 0, 0, 0, 0 }, SaveData.Instance.jsonUtility_DAILY_MISSION_STATUS);
 		Assert.Equal(0, SaveData.Instance.jsonUtility_DAILY_TAP_COUNT);
+		Assert.Equal("0", SaveData.Instance.jsonUtility_DAILY_PLAY_TIME);
 		s.Click("Btn_MissionBoard");
 		Assert.Equal("0 / 100", s.P.Label("Mission_Daily_2/Label_Progress"));
 		Assert.True(s.Active("Mission_Daily_1/RewardMenu/Btn_Mission_RewardGet"));

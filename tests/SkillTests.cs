@@ -111,6 +111,17 @@ public class SkillTests : IDisposable
 	}
 
 	[Fact]
+	public void SkillsCoolDownWhileTheGameIsAway()
+	{
+		s.NewGame();
+		s.ComeBackLater(Constant.PREF_NAME_PROGRESS_TIME, 100);
+		s.P.Wait(1.1f);
+		Assert.Equal(LocalizationManager.Get("SKILL_STATUS_READY"), s.P.Label("Btn_Skill_1/Label"));
+		Assert.Equal(LocalizationManager.Get("SKILL_STATUS_READY"), s.P.Label("Btn_Skill_2/Label"));
+		Assert.EndsWith("%", s.P.Label("Btn_Skill_3/Label"));
+	}
+
+	[Fact]
 	public void TheOfflinePopupsVideoPaysTheRewardOnceMore()
 	{
 		s.Returning(Session.Item(1, 0, 10), Session.Item(2, 0, 1));
