@@ -236,7 +236,7 @@ public partial class GameManager : MonoBehaviour
 				if (skillChargeCoolDownTimeLimit < float.Parse (tmpNoLimit.ToString ()) || float.Parse (tmpNoLimit.ToString ()) < 0) {
 					skillChargeCoolDownTime = skillChargeCoolDownTimeLimit;
 				} else {
-					skillChargeCoolDownTime = (float)skillChargeCoolDownTime + (float.Parse (tmpNoLimit.ToString ()));
+					skillChargeCoolDownTime = skillChargeCoolDownTime + (float.Parse (tmpNoLimit.ToString ()));
 				}
 				for (int i = 0; i < 3; i++) {
 					// Only skills whose status is 0 accumulate offline cooldown.
@@ -244,7 +244,7 @@ public partial class GameManager : MonoBehaviour
 						if (skillCoolDownTimeLimit [i] < float.Parse (tmpNoLimit.ToString ()) || float.Parse (tmpNoLimit.ToString ()) < 0) {
 							skillCoolDownTime [i] = skillCoolDownTimeLimit [i];
 						} else {
-							skillCoolDownTime [i] = (float)skillCoolDownTime [i] + (float.Parse (tmpNoLimit.ToString ()));
+							skillCoolDownTime [i] = skillCoolDownTime [i] + (float.Parse (tmpNoLimit.ToString ()));
 						}
 					}
 				}

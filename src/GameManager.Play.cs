@@ -179,7 +179,7 @@ public partial class GameManager : MonoBehaviour
 				{
 					GameObject touchObjPrefab = (GameObject)Resources.Load("Prefabs/Effects/Navi/ScissorsObj");
 					// The marker is turned by the camera's yaw so that it faces the viewer.
-					GameObject scissorsObj = (GameObject)GameObject.Instantiate (touchObjPrefab, objs.transform.position, Quaternion.Euler(0, cam3D.transform.localEulerAngles.y, 0));
+					GameObject scissorsObj = GameObject.Instantiate (touchObjPrefab, objs.transform.position, Quaternion.Euler(0, cam3D.transform.localEulerAngles.y, 0));
 					scissorsObj.name = "ScissorsObj";
 					scissorsObj.gameObject.transform.parent = objs.gameObject.transform;
 				}
@@ -390,7 +390,7 @@ public partial class GameManager : MonoBehaviour
 						GameObject touchObjPrefab = (GameObject)Resources.Load ("Prefabs/Bonsai/TouchObj/Heart_Sphere");
 						// Each heart is raised 2.8 units above its base object and parented to it,
 						// so it follows the tree.
-						GameObject createObj =  (GameObject)Instantiate (touchObjPrefab, new Vector3 (objs.transform.position.x, objs.transform.position.y+2.8f, objs.transform.position.z), Quaternion.Euler (0, 0, 0));
+						GameObject createObj =  Instantiate (touchObjPrefab, new Vector3 (objs.transform.position.x, objs.transform.position.y+2.8f, objs.transform.position.z), Quaternion.Euler (0, 0, 0));
 						createObj.transform.parent = objs.transform;
 
 
@@ -423,7 +423,7 @@ public partial class GameManager : MonoBehaviour
 
 		//上からのLight
 		GameObject lightObj = (GameObject)Resources.Load ("Prefabs/Effects/Common/PowerPointLight");
-		GameObject pointLightObj = (GameObject)GameObject.Instantiate (lightObj, lightObj.transform.position, lightObj.transform.rotation);
+		GameObject pointLightObj = GameObject.Instantiate (lightObj, lightObj.transform.position, lightObj.transform.rotation);
 		// The light is spawned at the prefab's own position and rotation and removed after 3 s.
 		Destroy (pointLightObj, 3f);
 		Sound.PlaySe ("se_water_zankyou", -1, 0.7f);
@@ -454,7 +454,7 @@ public partial class GameManager : MonoBehaviour
 				GameObject effectPrefab = (GameObject)Resources.Load ("Prefabs/Effects/Navi/PlusText");
 				// The auto-income text uses a fixed -180 yaw, but the tap text follows the
 				// camera's yaw.
-				GameObject pText = (GameObject)GameObject.Instantiate (effectPrefab, effectPrefab.transform.position, Quaternion.Euler (0, -180f, 0));
+				GameObject pText = GameObject.Instantiate (effectPrefab, effectPrefab.transform.position, Quaternion.Euler (0, -180f, 0));
 				pText.GetComponent<TextMesh> ().text = "+ " + IntUnitization(plusAutoPtTemp.ToString ());
 				pText.GetComponent<TextMesh> ().color = new Color (0.759f, 0.957f, 0.508f, 0.5f);
 				pText.GetComponent<TextMesh> ().fontSize = 40;
@@ -503,7 +503,7 @@ public partial class GameManager : MonoBehaviour
 			if (gameMode == 0) {
 				//画面タップPlus1
 				GameObject effectPrefab = (GameObject)Resources.Load ("Prefabs/Effects/Navi/PlusText");
-				GameObject pText = (GameObject)GameObject.Instantiate (effectPrefab, effectPrefab.transform.position, Quaternion.Euler (0,cam3D.transform.localEulerAngles.y, 0));
+				GameObject pText = GameObject.Instantiate (effectPrefab, effectPrefab.transform.position, Quaternion.Euler (0,cam3D.transform.localEulerAngles.y, 0));
 				pText.GetComponent<TextMesh> ().text = "+ " + IntUnitization(plusTapPtTemp.ToString ());
 				Destroy (pText, 3f);
 			}
@@ -511,7 +511,7 @@ public partial class GameManager : MonoBehaviour
 
 			//かざぐるまタッチ判定替わりのPlane
 			GameObject RingImpactobj = (GameObject)Resources.Load ("Prefabs/Effects/Vendor/RingImpactGreen_GOOD");
-			GameObject clobj = (GameObject)GameObject.Instantiate (RingImpactobj, RingImpactobj.transform.position, Quaternion.Euler (0, 0, 0));
+			GameObject clobj = GameObject.Instantiate (RingImpactobj, RingImpactobj.transform.position, Quaternion.Euler (0, 0, 0));
 			Destroy (clobj, 1f);
 
 			// Forced taps still pay out but are left out of the daily tap count.
@@ -587,7 +587,7 @@ public partial class GameManager : MonoBehaviour
 
 								//枝剪定時
 								GameObject touchObjPrefab = (GameObject)Resources.Load("Prefabs/Effects/Vendor/RingImpactGreen_GOOD_SenteiEf");
-								GameObject clobj = (GameObject)GameObject.Instantiate (touchObjPrefab, hitObj.transform.position, Quaternion.Euler (0, 0, 0));
+								GameObject clobj = GameObject.Instantiate (touchObjPrefab, hitObj.transform.position, Quaternion.Euler (0, 0, 0));
 								Destroy (clobj, 3f);
 
 								float val2 = hitObj.GetComponent<TouchObjParam> ().objectVal / 2;
@@ -600,7 +600,7 @@ public partial class GameManager : MonoBehaviour
 								if (UnityEngine.Random.value < diaRate)
 								{
 									GameObject touchObjPrefab2 = (GameObject) Resources.Load("Prefabs/Bonsai/TouchObj/Dia_Sphere");
-									GameObject createObj2 = (GameObject) Instantiate(touchObjPrefab2,
+									GameObject createObj2 = Instantiate(touchObjPrefab2,
 										new Vector3(hitObj.transform.position.x,
 											hitObj.transform.position.y + touchObjPrefab2.transform.lossyScale.y,
 											hitObj.transform.position.z), Quaternion.Euler(0, 0, 0));
@@ -637,7 +637,7 @@ public partial class GameManager : MonoBehaviour
 
 							//加算を表示
 							GameObject effectPrefab = (GameObject)Resources.Load ("Prefabs/Effects/Navi/PlusText");
-							GameObject pText = (GameObject)GameObject.Instantiate (effectPrefab, hitObj.transform.position, Quaternion.Euler (0, 0, 0));
+							GameObject pText = GameObject.Instantiate (effectPrefab, hitObj.transform.position, Quaternion.Euler (0, 0, 0));
 							pText.GetComponent<TextMesh> ().text = "+ " + IntUnitization(plusPickPtTemp.ToString ());
 							pText.GetComponent<TextMesh> ().color = new Color (0.859f, 0.157f, 0.608f, 0.5f);
 							Destroy (pText, 3f);
@@ -645,7 +645,7 @@ public partial class GameManager : MonoBehaviour
 
 
 							GameObject touchObjPrefab = (GameObject)Resources.Load ("Prefabs/Effects/Vendor/ChargeYellow_GOOD_HeartGet");
-							GameObject createObj = (GameObject)Instantiate (touchObjPrefab, hitObj.transform.position, Quaternion.Euler (0, 0, 0));
+							GameObject createObj = Instantiate (touchObjPrefab, hitObj.transform.position, Quaternion.Euler (0, 0, 0));
 							Destroy (createObj, 1f);
 
 							//タッチ後、消滅処理
@@ -664,7 +664,7 @@ public partial class GameManager : MonoBehaviour
 
 							//加算を表示
 							GameObject effectPrefab = (GameObject)Resources.Load ("Prefabs/Effects/Navi/PlusText");
-							GameObject pText = (GameObject)GameObject.Instantiate (effectPrefab, hitObj.transform.position, Quaternion.Euler (0, 0, 0));
+							GameObject pText = GameObject.Instantiate (effectPrefab, hitObj.transform.position, Quaternion.Euler (0, 0, 0));
 							pText.GetComponent<TextMesh> ().text = "+ " + plusValue.ToString ();
 							pText.GetComponent<TextMesh> ().color = new Color (0.0f, 0.8745f, 1.0f, 0.5f);
 							Destroy (pText, 3f);
@@ -672,7 +672,7 @@ public partial class GameManager : MonoBehaviour
 
 
 							GameObject touchObjPrefab = (GameObject)Resources.Load ("Prefabs/Effects/Vendor/ChargeYellow_GOOD_DiaGet");
-							GameObject createObj = (GameObject)Instantiate (touchObjPrefab, hitObj.transform.position, Quaternion.Euler (0, 0, 0));
+							GameObject createObj = Instantiate (touchObjPrefab, hitObj.transform.position, Quaternion.Euler (0, 0, 0));
 							Destroy (createObj, 1f);
 
 							//タッチ後、消滅処理

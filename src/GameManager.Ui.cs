@@ -1051,7 +1051,7 @@ public partial class GameManager : MonoBehaviour
     {
         string[] effectNames = { "Generate_Deco", "Generate_Animal", "Generate_Growth" };
         GameObject effectPrefab = (GameObject)Resources.Load("Prefabs/Effects/Vendor/" + effectNames[type]);
-        GameObject effectObj = (GameObject)Instantiate(effectPrefab, target.position, Quaternion.identity);
+        GameObject effectObj = Instantiate(effectPrefab, target.position, Quaternion.identity);
         Destroy(effectObj, 2f);
     }
 

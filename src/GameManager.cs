@@ -115,7 +115,7 @@ public partial class GameManager : MonoBehaviour {
 		lSystemGenObj = GameObject.Find ("LSystemGenObj");
 		if (!lSystemGenObj) {
 			GameObject lSystemObj = (GameObject)Resources.Load ("Prefabs/Bonsai/Gen/LSystemB");
-			lSystemGenObj = (GameObject)Instantiate (lSystemObj, lSystemObj.transform.position, Quaternion.identity);
+			lSystemGenObj = Instantiate (lSystemObj, lSystemObj.transform.position, Quaternion.identity);
 			lSystemGenObj.name = "LSystemGenObj";
 		}
 		tutorialSelectPageNum = PlayerPrefs.GetInt (Constant.PREF_NAME_TUTORIAL_PAGE_NUM, 0);
@@ -339,7 +339,7 @@ private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,in
 		GameObject tapEffect = (GameObject)Resources.Load("Prefabs/Effects/Vendor/RingImpactGreen_GOOD_TapItemLvUp");
 		// The effect is spawned at the prefab's own position with no parent, and is destroyed
 		// after one second so repeated level-ups do not pile up instances.
-		GameObject tapEffectObj =  (GameObject)Instantiate(tapEffect, tapEffect.transform.position, Quaternion.Euler(0,0,0));
+		GameObject tapEffectObj =  Instantiate(tapEffect, tapEffect.transform.position, Quaternion.Euler(0,0,0));
 		Destroy(tapEffectObj,1.0f);
 
 	}
@@ -360,7 +360,7 @@ private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,in
 			if(autoItemLv[itemNum] == 1 || (addModeFlg && autoItemLv[itemNum] > 0) )
 			{ 
 				GameObject obj = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateAutoObj/Item_Obj_Auto_WaterFall");
-				GameObject objOBj =  (GameObject)Instantiate(obj, obj.transform.position, obj.transform.rotation);
+				GameObject objOBj =  Instantiate(obj, obj.transform.position, obj.transform.rotation);
 				if(mainStageObj)
 				{
 					objOBj.transform.parent = mainStageObj.gameObject.transform;
@@ -383,7 +383,7 @@ private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,in
 			if(autoItemLv[itemNum] == 1 || (addModeFlg && autoItemLv[itemNum] > 0) )
 			{ 
 				GameObject obj = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateAutoObj/Item_Obj_Auto_skyMinIsland");
-				GameObject objOBj =  (GameObject)Instantiate(obj, obj.transform.position, obj.transform.rotation);
+				GameObject objOBj =  Instantiate(obj, obj.transform.position, obj.transform.rotation);
 				if(mainStageObj)
 				{
 					objOBj.transform.parent = mainStageObj.gameObject.transform;
@@ -422,7 +422,7 @@ private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,in
 				GameObject obj = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateAutoObj/Item_Obj_Auto_Moon");
 				// The moon and Saturn keep their prefab world transform and are not parented to
 				// any stage.
-				GameObject objOBj =  (GameObject)Instantiate(obj, obj.transform.position, obj.transform.rotation);
+				GameObject objOBj =  Instantiate(obj, obj.transform.position, obj.transform.rotation);
 			}	
 		}							
 		//土星オート
@@ -431,7 +431,7 @@ private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,in
 			if(autoItemLv[itemNum] == 1 || (addModeFlg && autoItemLv[itemNum] > 0) )
 			{ 					
 				GameObject obj = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateAutoObj/Item_Obj_Auto_Saturn");
-				GameObject objOBj =  (GameObject)Instantiate(obj, obj.transform.position, obj.transform.rotation);	
+				GameObject objOBj =  Instantiate(obj, obj.transform.position, obj.transform.rotation);	
 			}	
 		}	
 		//第4諸島
@@ -441,7 +441,7 @@ private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,in
 			{ 
 
 				GameObject obj = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateAutoObj/Item_Obj_Auto_GoldMounten");
-				GameObject objOBj =  (GameObject)Instantiate(obj, obj.transform.position, obj.transform.rotation);
+				GameObject objOBj =  Instantiate(obj, obj.transform.position, obj.transform.rotation);
 				if(mainStageObj)
 				{
 					objOBj.transform.parent = mainStageObj.gameObject.transform;
@@ -935,7 +935,7 @@ private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,in
 
 			//モデル生成	 くるくる〜ん、れくん追加のため）
 			GameObject obj = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateObj/" + Constant.GENERATE_ANIMAL_OBJS[itemNum]);
-			GameObject objOBj =  (GameObject)Instantiate(obj, obj.transform.position, obj.transform.rotation);
+			GameObject objOBj =  Instantiate(obj, obj.transform.position, obj.transform.rotation);
 			//くるくる〜んかバードの場合
 			if(obj.GetComponent<TouchObjParam>().objectId == 7 || obj.GetComponent<TouchObjParam>().objectId == 9)
 			{
@@ -1074,7 +1074,7 @@ Debug.Log("1___装飾チェック： " + collectionItemLv[itemNum].ToString() +"
 					{
 						//モデル生成	 	
 						GameObject obj4 = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateDecoObj/" + Constant.GENERATE_DECO_OBJS[itemNum]);
-						GameObject objOBj4 =  (GameObject)Instantiate(obj4, obj4.transform.position, obj4.transform.rotation);
+						GameObject objOBj4 =  Instantiate(obj4, obj4.transform.position, obj4.transform.rotation);
 						objOBj4.transform.parent = secondIslandStageObj.gameObject.transform;
 						objOBj4.transform.localPosition = obj4.transform.localPosition;
 						objOBj4.transform.localScale = obj4.transform.localScale;
@@ -1096,7 +1096,7 @@ Debug.Log("1___装飾チェック： " + collectionItemLv[itemNum].ToString() +"
 					{
 						//モデル生成	 	
 						GameObject obj4 = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateDecoObj/" + Constant.GENERATE_DECO_OBJS[itemNum]);
-						GameObject objOBj4 =  (GameObject)Instantiate(obj4, obj4.transform.position, obj4.transform.rotation);
+						GameObject objOBj4 =  Instantiate(obj4, obj4.transform.position, obj4.transform.rotation);
 						objOBj4.transform.parent = thirdIslandStageObj.gameObject.transform;
 						objOBj4.transform.localPosition = obj4.transform.localPosition;
 						objOBj4.transform.localScale = obj4.transform.localScale;
@@ -1116,7 +1116,7 @@ Debug.Log("1___装飾チェック： " + collectionItemLv[itemNum].ToString() +"
 					{
 						//モデル生成	 	
 						GameObject obj4 = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateDecoObj/" + Constant.GENERATE_DECO_OBJS[itemNum]);
-						GameObject objOBj4 =  (GameObject)Instantiate(obj4, obj4.transform.position, obj4.transform.rotation);
+						GameObject objOBj4 =  Instantiate(obj4, obj4.transform.position, obj4.transform.rotation);
 						objOBj4.transform.parent = fourthIslandStageObj.gameObject.transform;
 						objOBj4.transform.localPosition = obj4.transform.localPosition;
 						objOBj4.transform.localScale = obj4.transform.localScale;
@@ -1136,7 +1136,7 @@ Debug.Log("1___装飾チェック： " + collectionItemLv[itemNum].ToString() +"
 					{
 						//モデル生成	 	
 						GameObject obj4 = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateDecoObj/" + Constant.GENERATE_DECO_OBJS[itemNum]);
-						GameObject objOBj4 =  (GameObject)Instantiate(obj4, obj4.transform.position, obj4.transform.rotation);
+						GameObject objOBj4 =  Instantiate(obj4, obj4.transform.position, obj4.transform.rotation);
 						objOBj4.transform.parent = mainStageObj.gameObject.transform;
 						objOBj4.transform.localPosition = obj4.transform.localPosition;
 						objOBj4.transform.localScale = obj4.transform.localScale;
