@@ -320,11 +320,11 @@ private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,in
 			{	
                 // The lid is destroyed five seconds after the trigger, which leaves time for the
                 // opening animation; later calls then find no lid and do nothing.
-                GameObject seedObj = mainStageObj.transform.Find("Sky_Island_Lid").gameObject;
-                if(seedObj && seedObj.GetComponent<Animator>())
+                GameObject skyIslandLidObj = mainStageObj.transform.Find("Sky_Island_Lid").gameObject;
+                if(skyIslandLidObj && skyIslandLidObj.GetComponent<Animator>())
                 {
-                    seedObj.GetComponent<Animator>().SetTrigger("openSeedFlg");	
-                    Destroy(seedObj,5.0f);
+                    skyIslandLidObj.GetComponent<Animator>().SetTrigger("openSeedFlg");	
+                    Destroy(skyIslandLidObj,5.0f);
                 } 
             }
 		}
@@ -360,12 +360,12 @@ private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,in
 			if(autoItemLv[itemNum] == 1 || (addModeFlg && autoItemLv[itemNum] > 0) )
 			{ 
 				GameObject obj = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateAutoObj/Item_Obj_Auto_WaterFall");
-				GameObject objOBj =  Instantiate(obj, obj.transform.position, obj.transform.rotation);
+				GameObject createObj =  Instantiate(obj, obj.transform.position, obj.transform.rotation);
 				if(mainStageObj)
 				{
-					objOBj.transform.parent = mainStageObj.gameObject.transform;
-					objOBj.transform.localPosition = obj.transform.localPosition;
-					objOBj.transform.localScale = obj.transform.localScale;
+					createObj.transform.parent = mainStageObj.gameObject.transform;
+					createObj.transform.localPosition = obj.transform.localPosition;
+					createObj.transform.localScale = obj.transform.localScale;
 					// type 0 is a live level-up with sound and effects; type 1 applies the state
 					// silently. The waterfall sound plays for both.
 					if(type == 0)
@@ -383,12 +383,12 @@ private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,in
 			if(autoItemLv[itemNum] == 1 || (addModeFlg && autoItemLv[itemNum] > 0) )
 			{ 
 				GameObject obj = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateAutoObj/Item_Obj_Auto_skyMinIsland");
-				GameObject objOBj =  Instantiate(obj, obj.transform.position, obj.transform.rotation);
+				GameObject createObj =  Instantiate(obj, obj.transform.position, obj.transform.rotation);
 				if(mainStageObj)
 				{
-					objOBj.transform.parent = mainStageObj.gameObject.transform;
-					objOBj.transform.localPosition = obj.transform.localPosition;
-					objOBj.transform.localScale = obj.transform.localScale;
+					createObj.transform.parent = mainStageObj.gameObject.transform;
+					createObj.transform.localPosition = obj.transform.localPosition;
+					createObj.transform.localScale = obj.transform.localScale;
 					if(type == 0)
 					{
 						//効果音
@@ -422,7 +422,7 @@ private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,in
 				GameObject obj = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateAutoObj/Item_Obj_Auto_Moon");
 				// The moon and Saturn keep their prefab world transform and are not parented to
 				// any stage.
-				GameObject objOBj =  Instantiate(obj, obj.transform.position, obj.transform.rotation);
+				Instantiate(obj, obj.transform.position, obj.transform.rotation);
 			}	
 		}							
 		//土星オート
@@ -431,7 +431,7 @@ private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,in
 			if(autoItemLv[itemNum] == 1 || (addModeFlg && autoItemLv[itemNum] > 0) )
 			{ 					
 				GameObject obj = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateAutoObj/Item_Obj_Auto_Saturn");
-				GameObject objOBj =  Instantiate(obj, obj.transform.position, obj.transform.rotation);	
+				Instantiate(obj, obj.transform.position, obj.transform.rotation);	
 			}	
 		}	
 		//第4諸島
@@ -441,18 +441,16 @@ private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,in
 			{ 
 
 				GameObject obj = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateAutoObj/Item_Obj_Auto_GoldMounten");
-				GameObject objOBj =  Instantiate(obj, obj.transform.position, obj.transform.rotation);
+				GameObject createObj =  Instantiate(obj, obj.transform.position, obj.transform.rotation);
 				if(mainStageObj)
 				{
-					objOBj.transform.parent = mainStageObj.gameObject.transform;
-					objOBj.transform.localPosition = obj.transform.localPosition;
-					objOBj.transform.localScale = obj.transform.localScale;
+					createObj.transform.parent = mainStageObj.gameObject.transform;
+					createObj.transform.localPosition = obj.transform.localPosition;
+					createObj.transform.localScale = obj.transform.localScale;
 				}
 			}	
 		}	
         
-		// flg is set but not read afterwards within this method.
-		bool flg = false;
 		GameObject[] growthAutoObjs = GameObject.FindGameObjectsWithTag("GrowthAutoObj");
 		foreach (GameObject objectItem in growthAutoObjs)
 		{
@@ -465,110 +463,248 @@ private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,in
 
 					if(itemNum == objectItem.GetComponent<TouchObjParam>().objectId)
 					{			
-						int objNum = itemNum;
-						if(objNum == objectItem.GetComponent<TouchObjParam>().objectId)
-						{						
-							//ゆれくん
-							if(objectItem.GetComponent<TouchObjParam>().objectId  == 0 )
-							{									
-								//アイテムの成長処理
-								flg = true;
-								float toScale = 0.5f;
-								if(autoItemLv[objNum] <= 40)
-								{
-									// Scale 0.5 + level*0.01, e.g. level 20 gives 0.7; above 40 it
-									// is fixed at 0.9, which matches 0.5 + 40*0.01.
-									toScale = 0.5f + (autoItemLv[objNum] * 0.01f);
-								}
-								else
-								{
-									toScale = 0.9f;
-								}
-
-								//金のなる木追加時
-								if(type == 0)
-								{
-									// type 0 animates with a burst effect; type 1 sets the final
-									// value at once, so restoring a save skips the tween.
-									iTween.ScaleTo(objectItem, iTween.Hash("x",toScale, "y",toScale,"z",toScale,"easeType", "easeOutQuad", "time", 1.0f));
-									GenerateEffect(objectItem.transform, 2);
-								}
-								else if(type == 1)
-								{
-									objectItem.transform.localScale = new Vector3(toScale, toScale, toScale);
-								}
-							}
-							//ユレハンドくん
-							else if(objectItem.GetComponent<TouchObjParam>().objectId == 1)
+						//ゆれくん
+						if(objectItem.GetComponent<TouchObjParam>().objectId  == 0 )
+						{									
+							//アイテムの成長処理
+							float toScale = 0.5f;
+							if(autoItemLv[itemNum] <= 40)
 							{
-								//アイテムの成長処理
-								flg = true;
-								float toScale = 0.5f;
-								if(autoItemLv[objNum] <= 19)
+								// Scale 0.5 + level*0.01, e.g. level 20 gives 0.7; above 40 it
+								// is fixed at 0.9, which matches 0.5 + 40*0.01.
+								toScale = 0.5f + (autoItemLv[itemNum] * 0.01f);
+							}
+							else
+							{
+								toScale = 0.9f;
+							}
+
+							//金のなる木追加時
+							if(type == 0)
+							{
+								// type 0 animates with a burst effect; type 1 sets the final
+								// value at once, so restoring a save skips the tween.
+								iTween.ScaleTo(objectItem, iTween.Hash("x",toScale, "y",toScale,"z",toScale,"easeType", "easeOutQuad", "time", 1.0f));
+								GenerateEffect(objectItem.transform, 2);
+							}
+							else if(type == 1)
+							{
+								objectItem.transform.localScale = new Vector3(toScale, toScale, toScale);
+							}
+						}
+						//ユレハンドくん
+						else if(objectItem.GetComponent<TouchObjParam>().objectId == 1)
+						{
+							//アイテムの成長処理
+							float toScale = 0.5f;
+							if(autoItemLv[itemNum] <= 19)
+							{
+								// Y scale only, 0.5 + level*0.025, e.g. level 10 gives 0.75;
+								// above 19 it jumps to 1.0 instead of the 0.975 the formula
+								// would give at 19.
+								toScale = 0.5f + (autoItemLv[itemNum] * 0.025f);
+							}
+							else
+							{
+								toScale = 1.0f;
+							}	
+							//金のなる木追加時
+							if(type == 0)
+							{
+								iTween.ScaleTo(objectItem, iTween.Hash("y",toScale, "easeType", "easeOutQuad", "time", 1.0f));	
+								GenerateEffect(objectItem.transform, 2);
+							}		
+							else if(type == 1)
+							{
+								objectItem.transform.localScale = new Vector3(objectItem.transform.localScale.x, toScale, objectItem.transform.localScale.z);
+							}																
+						}
+						//ゆれキャッチくん
+						else if(objectItem.GetComponent<TouchObjParam>().objectId == 2 )
+						{
+							//アイテムの成長処理
+							float toYPos = -11.37f;
+							if(autoItemLv[itemNum] <= 19)
+							{
+								// Rises 0.1 per level from -11.37 in local space, e.g. level
+								// 10 gives -10.37; above 19 it snaps to -9.47.
+								toYPos = -11.37f + (autoItemLv[itemNum] * 0.1f);
+							}
+							else
+							{
+								toYPos = -9.47f;
+							}										
+							//金のなる木追加時
+							if(type == 0)
+							{
+								iTween.MoveTo(objectItem, iTween.Hash("y",toYPos,"isLocal",true, "easeType", "easeOutQuad", "time", 0.5f));			
+								GenerateEffect(objectItem.transform, 2);
+							}
+							else if(type == 1)
+							{
+								objectItem.transform.localPosition = new Vector3(objectItem.transform.localPosition.x,toYPos, objectItem.transform.localPosition.z);
+							}									
+						}
+						//ゆれ網くん
+						else if(objectItem.GetComponent<TouchObjParam>().objectId == 3)
+						{
+							//アイテムの成長処理
+							float toYPos = -8.08f;
+							if(autoItemLv[itemNum] <= 40)
+							{
+								// Rises 0.05 per level, e.g. level 40 gives -6.08, the same as
+								// the clamp.
+								toYPos = -8.08f + (autoItemLv[itemNum] * 0.05f);
+							}
+							else
+							{
+								toYPos = -6.08f;
+							}
+							//金のなる木追加時
+							if(type == 0)
+							{
+								iTween.MoveTo(objectItem, iTween.Hash("y",toYPos,"isLocal",true, "easeType", "easeOutQuad", "time", 0.5f));
+								GenerateEffect(objectItem.transform, 2);
+							}
+							else if(type == 1)
+							{
+								objectItem.transform.localPosition = new Vector3(objectItem.transform.localPosition.x, toYPos, objectItem.transform.localPosition.z);
+							}									
+						}
+						//ゆれドリルくん
+						else if(objectItem.GetComponent<TouchObjParam>().objectId == 4)
+						{
+							//アイテムの成長処理
+							// At level 0 this object is left untouched.
+							if(autoItemLv[itemNum] > 0)
+							{
+								float toXScale = 0.1f;
+								if(autoItemLv[itemNum] <= 40 )
 								{
-									// Y scale only, 0.5 + level*0.025, e.g. level 10 gives 0.75;
-									// above 19 it jumps to 1.0 instead of the 0.975 the formula
-									// would give at 19.
-									toScale = 0.5f + (autoItemLv[objNum] * 0.025f);
+									// X scale 0.1 + level*0.02, e.g. level 40 gives 0.9,
+									// matching the clamp.
+									toXScale = 0.1f + (autoItemLv[itemNum] * 0.02f);
 								}
 								else
 								{
-									toScale = 1.0f;
+									toXScale = 0.9f;
 								}	
 								//金のなる木追加時
 								if(type == 0)
 								{
-									iTween.ScaleTo(objectItem, iTween.Hash("y",toScale, "easeType", "easeOutQuad", "time", 1.0f));	
+									iTween.ScaleTo(objectItem, iTween.Hash("x",toXScale, "easeType", "easeOutQuad", "time", 1.0f));
 									GenerateEffect(objectItem.transform, 2);
-								}		
+								}
 								else if(type == 1)
 								{
-									objectItem.transform.localScale = new Vector3(objectItem.transform.localScale.x, toScale, objectItem.transform.localScale.z);
-								}																
+									objectItem.transform.localScale = new Vector3(toXScale, objectItem.transform.localScale.y, objectItem.transform.localScale.z);
+								}									
 							}
-							//ゆれキャッチくん
-							else if(objectItem.GetComponent<TouchObjParam>().objectId == 2 )
+						}
+						//ゆれスプリンクラーくん
+						else if(objectItem.GetComponent<TouchObjParam>().objectId == 5)
+						{
+							//アイテムの成長処理
+							if(autoItemLv[itemNum] > 0)
 							{
-								//アイテムの成長処理
-								flg = true;
-								float toYPos = -11.37f;
-								if(autoItemLv[objNum] <= 19)
+								float toScale = 0.1f;
+								if(autoItemLv[itemNum] <= 50)
 								{
-									// Rises 0.1 per level from -11.37 in local space, e.g. level
-									// 10 gives -10.37; above 19 it snaps to -9.47.
-									toYPos = -11.37f + (autoItemLv[objNum] * 0.1f);
+									// Uniform scale 0.1 + level*0.056, e.g. level 50 gives
+									// 2.9, matching the clamp.
+									toScale = 0.1f + (autoItemLv[itemNum] * 0.056f);
 								}
 								else
 								{
-									toYPos = -9.47f;
-								}										
+									toScale = 2.9f;
+							}	
+							//金のなる木追加時
+							if(type == 0)
+							{
+								iTween.ScaleTo(objectItem, iTween.Hash("x",toScale,"y",toScale,"z",toScale, "easeType", "easeOutQuad", "time", 1.0f));
+								GenerateEffect(objectItem.transform, 2);
+							}
+							else if(type == 1)
+							{
+								objectItem.transform.localScale = new Vector3(toScale,toScale,toScale);
+							}									
+							}
+						}
+						//ゆれじょうろくん
+						else if(objectItem.GetComponent<TouchObjParam>().objectId == 6 )
+						{
+							//アイテムの成長処理
+							if(autoItemLv[itemNum] > 0)
+							{
+								float toYScale = 1.0f;
+								if(autoItemLv[itemNum] <= 100)
+								{
+									// Y scale 0.1 + level*0.009, e.g. level 100 gives 1.0,
+									// matching the clamp; at level 0 it is not applied.
+									toYScale = 0.1f + (autoItemLv[itemNum] * 0.009f);
+								}
+								else
+								{
+									toYScale = 1.0f;
+								}									
 								//金のなる木追加時
 								if(type == 0)
 								{
-									iTween.MoveTo(objectItem, iTween.Hash("y",toYPos,"isLocal",true, "easeType", "easeOutQuad", "time", 0.5f));			
+									iTween.ScaleTo(objectItem, iTween.Hash("y",toYScale, "easeType", "easeOutQuad", "time", 1.0f));
 									GenerateEffect(objectItem.transform, 2);
 								}
 								else if(type == 1)
 								{
-									objectItem.transform.localPosition = new Vector3(objectItem.transform.localPosition.x,toYPos, objectItem.transform.localPosition.z);
+									objectItem.transform.localScale = new Vector3(objectItem.transform.localScale.x,toYScale, objectItem.transform.localScale.z);
 								}									
 							}
-							//ゆれ網くん
-							else if(objectItem.GetComponent<TouchObjParam>().objectId == 3)
+						}
+						//ゆれホースくん
+						else if(objectItem.GetComponent<TouchObjParam>().objectId == 7)
+						{
+							//アイテムの成長処理
+							if(autoItemLv[itemNum] > 0)
 							{
-								//アイテムの成長処理
-								flg = true;
-								float toYPos = -8.08f;
-								if(autoItemLv[objNum] <= 40)
+								float toYScale = 1.0f;
+								if(autoItemLv[itemNum] <= 100)
 								{
-									// Rises 0.05 per level, e.g. level 40 gives -6.08, the same as
-									// the clamp.
-									toYPos = -8.08f + (autoItemLv[objNum] * 0.05f);
+									toYScale = 0.1f + (autoItemLv[itemNum] * 0.009f);
 								}
 								else
 								{
-									toYPos = -6.08f;
+									toYScale = 1.0f;
+								}									
+								//金のなる木追加時
+								if(type == 0)
+								{
+									iTween.ScaleTo(objectItem, iTween.Hash("y",toYScale, "easeType", "easeOutQuad", "time", 1.0f));
+									GenerateEffect(objectItem.transform, 2);
 								}
+								else if(type == 1)
+								{
+									objectItem.transform.localScale = new Vector3(objectItem.transform.localScale.x,toYScale, objectItem.transform.localScale.z);
+								}
+							}
+						}
+						//ゆれ石くん
+						else if(objectItem.GetComponent<TouchObjParam>().objectId == 8)
+						{
+							//アイテムの成長処理
+							// Several objects can share objectId 8; only the one named
+							// Item_Obj_Auto_Base_Yama is moved.
+							if(autoItemLv[itemNum] > 0 && objectItem.name == "Item_Obj_Auto_Base_Yama")
+							{
+								float toYPos = 1.487427f;
+								if(autoItemLv[itemNum] <= 200)
+								{
+									// Local Y 1.487427 + level*0.0278, e.g. level 200 gives
+									// 7.047427, matching the clamp.
+									toYPos = 1.487427f + (autoItemLv[itemNum] * 0.0278f);
+								}
+								else
+								{
+									toYPos = 7.047427f;
+								}									
 								//金のなる木追加時
 								if(type == 0)
 								{
@@ -577,343 +713,185 @@ private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,in
 								}
 								else if(type == 1)
 								{
-									objectItem.transform.localPosition = new Vector3(objectItem.transform.localPosition.x, toYPos, objectItem.transform.localPosition.z);
-								}									
-							}
-							//ゆれドリルくん
-							else if(objectItem.GetComponent<TouchObjParam>().objectId == 4)
-							{
-								//アイテムの成長処理
-								flg = true;
-								// At level 0 this object is left untouched.
-								if(autoItemLv[objNum] > 0)
-								{
-									Vector3 nowScale = objectItem.gameObject.transform.lossyScale;
-									float toXPos = 0.1f;
-									if(autoItemLv[objNum] <= 40 )
-									{
-										// X scale 0.1 + level*0.02, e.g. level 40 gives 0.9,
-										// matching the clamp.
-										toXPos = 0.1f + (autoItemLv[objNum] * 0.02f);
-									}
-									else
-									{
-										toXPos = 0.9f;
-									}	
-									//金のなる木追加時
-									if(type == 0)
-									{
-										iTween.ScaleTo(objectItem, iTween.Hash("x",toXPos, "easeType", "easeOutQuad", "time", 1.0f));
-										GenerateEffect(objectItem.transform, 2);
-									}
-									else if(type == 1)
-									{
-										objectItem.transform.localScale = new Vector3(toXPos, objectItem.transform.localScale.y, objectItem.transform.localScale.z);
-									}									
+									objectItem.transform.localPosition = new Vector3(objectItem.transform.localPosition.x,toYPos, objectItem.transform.localPosition.z);
 								}
+
+
 							}
-							//ゆれスプリンクラーくん
-							else if(objectItem.GetComponent<TouchObjParam>().objectId == 5)
+						}
+						//ゆれファインくん
+						else if(objectItem.GetComponent<TouchObjParam>().objectId == 9)
+						{
+							//アイテムの成長処理
+							if(autoItemLv[itemNum] > 0)
 							{
-								//アイテムの成長処理
-								flg = true;
-								if(autoItemLv[objNum] > 0)
+								float toZScale = 0.1f;
+								if(autoItemLv[itemNum] <= 50)
 								{
-									float toXZPos = 0.1f;
-									if(autoItemLv[objNum] <= 50)
-									{
-										// Uniform scale 0.1 + level*0.056, e.g. level 50 gives
-										// 2.9, matching the clamp.
-										toXZPos = 0.1f + (autoItemLv[objNum] * 0.056f);
-									}
-									else
-									{
-										toXZPos = 2.9f;
+									// Z scale 0.1 + level*0.018, e.g. level 50 gives 1.0,
+									// matching the clamp.
+									toZScale = 0.1f + (autoItemLv[itemNum] * 0.018f);
+								}
+								else
+								{
+									toZScale = 1.0f;
 								}	
 								//金のなる木追加時
 								if(type == 0)
 								{
-									iTween.ScaleTo(objectItem, iTween.Hash("x",toXZPos,"y",toXZPos,"z",toXZPos, "easeType", "easeOutQuad", "time", 1.0f));
+									iTween.ScaleTo(objectItem, iTween.Hash("z",toZScale, "easeType", "easeOutQuad", "time", 1.0f));
 									GenerateEffect(objectItem.transform, 2);
 								}
 								else if(type == 1)
 								{
-									objectItem.transform.localScale = new Vector3(toXZPos,toXZPos,toXZPos);
-								}									
+									objectItem.transform.localScale = new Vector3(objectItem.transform.localScale.x, objectItem.transform.localScale.y,toZScale);
 								}
 							}
-							//ゆれじょうろくん
-							else if(objectItem.GetComponent<TouchObjParam>().objectId == 6 )
+						}
+						//ゆれウォーターフォールくん
+						else if(objectItem.GetComponent<TouchObjParam>().objectId == 10)
+						{
+							//アイテムの成長処理
+							// Grows only while the fourth island stage is active, since the
+							// object sits on that stage.
+							if(autoItemLv[itemNum] > 0 && fourthIslandStageObj.active)
 							{
-								//アイテムの成長処理
-								flg = true;
-								if(autoItemLv[objNum] > 0)
+								float toWaterPos = -60.16f;
+								if(autoItemLv[itemNum] <= 100)
 								{
-									float toETimer = 1.0f;
-									if(autoItemLv[objNum] <= 100)
-									{
-										// Y scale 0.1 + level*0.009, e.g. level 100 gives 1.0,
-										// matching the clamp; at level 0 it is not applied.
-										toETimer = 0.1f + (autoItemLv[objNum] * 0.009f);
-									}
-									else
-									{
-										toETimer = 1.0f;
-									}									
-									//金のなる木追加時
-									if(type == 0)
-									{
-										iTween.ScaleTo(objectItem, iTween.Hash("y",toETimer, "easeType", "easeOutQuad", "time", 1.0f));
-										GenerateEffect(objectItem.transform, 2);
-									}
-									else if(type == 1)
-									{
-										objectItem.transform.localScale = new Vector3(objectItem.transform.localScale.x,toETimer, objectItem.transform.localScale.z);
-									}									
+									// Local Y -60.16 + level*0.3588, e.g. level 100 gives
+									// -24.28, matching the clamp.
+									toWaterPos = -60.16f + (autoItemLv[itemNum] * 0.3588f);
 								}
-							}
-							//ゆれホースくん
-							else if(objectItem.GetComponent<TouchObjParam>().objectId == 7)
-							{
-								//アイテムの成長処理
-								flg = true;
-								if(autoItemLv[objNum] > 0)
+								else
 								{
-									float toETimer = 1.0f;
-									if(autoItemLv[objNum] <= 100)
-									{
-										toETimer = 0.1f + (autoItemLv[objNum] * 0.009f);
-									}
-									else
-									{
-										toETimer = 1.0f;
-									}									
-									//金のなる木追加時
-									if(type == 0)
-									{
-										iTween.ScaleTo(objectItem, iTween.Hash("y",toETimer, "easeType", "easeOutQuad", "time", 1.0f));
-										GenerateEffect(objectItem.transform, 2);
-									}
-									else if(type == 1)
-									{
-										objectItem.transform.localScale = new Vector3(objectItem.transform.localScale.x,toETimer, objectItem.transform.localScale.z);
-									}
+									toWaterPos = -24.28f;
+								}	
+								//金のなる木追加時
+								if(type == 0)
+								{
+									iTween.MoveTo(objectItem, iTween.Hash("y",toWaterPos, "isLocal",true, "easeType", "easeOutQuad", "time", 0.5f));
+									GenerateEffect(objectItem.transform, 2);
 								}
-							}
-							//ゆれ石くん
-							else if(objectItem.GetComponent<TouchObjParam>().objectId == 8)
-							{
-								//アイテムの成長処理
-								flg = true;
-								// Several objects can share objectId 8; only the one named
-								// Item_Obj_Auto_Base_Yama is moved.
-								if(autoItemLv[objNum] > 0 && objectItem.name == "Item_Obj_Auto_Base_Yama")
+								else if(type == 1)
 								{
-									float toETimer = 1.487427f;
-									if(autoItemLv[objNum] <= 200)
-									{
-										// Local Y 1.487427 + level*0.0278, e.g. level 200 gives
-										// 7.047427, matching the clamp.
-										toETimer = 1.487427f + (autoItemLv[objNum] * 0.0278f);
-									}
-									else
-									{
-										toETimer = 7.047427f;
-									}									
-									//金のなる木追加時
-									if(type == 0)
-									{
-										iTween.MoveTo(objectItem, iTween.Hash("y",toETimer,"isLocal",true, "easeType", "easeOutQuad", "time", 0.5f));
-										GenerateEffect(objectItem.transform, 2);
-									}
-									else if(type == 1)
-									{
-										objectItem.transform.localPosition = new Vector3(objectItem.transform.localPosition.x,toETimer, objectItem.transform.localPosition.z);
-									}
+									objectItem.transform.localPosition = new Vector3(objectItem.transform.localPosition.x,toWaterPos, objectItem.transform.localPosition.z);
+								}
 
-
+							}
+						}
+						//ゆれスプレーくん
+						else if(objectItem.GetComponent<TouchObjParam>().objectId == 11)
+						{
+							//アイテムの成長処理
+							if(autoItemLv[itemNum] > 0 && fourthIslandStageObj.active)
+							{
+								float toScale = 0.5f;
+								if(autoItemLv[itemNum] <= 100)
+								{
+								// Uniform scale 0.5 + level*0.015, e.g. level 100 gives 2.0.
+								toScale = 0.5f + (autoItemLv[itemNum] * 0.015f);
+								}
+								else
+								{
+									toScale = 2f;
+								}	
+								//金のなる木追加時
+								if(type == 0)
+								{
+									iTween.ScaleTo(objectItem, iTween.Hash("x",toScale,"y",toScale,"z",toScale, "easeType", "easeOutQuad", "time", 1.0f));
+									GenerateEffect(objectItem.transform, 2);
+								}
+								else if(type == 1)
+								{
+									objectItem.transform.localScale = new Vector3(toScale,toScale,toScale);
+								}										
+							}
+						}
+						//ゆれアフロくん
+						else if(objectItem.GetComponent<TouchObjParam>().objectId == 12)
+						{
+							//アイテムの成長処理
+							if(autoItemLv[itemNum] > 0)
+							{
+								float toScale =1.3f;
+								if(autoItemLv[itemNum] <= 200)
+								{
+									// Uniform scale 1.3 + level*0.0235, e.g. level 200 gives
+									// 6.0.
+									toScale = 1.3f + (autoItemLv[itemNum] * 0.0235f);
+								}
+								else
+								{
+									toScale = 6f;
+								}	
+								//金のなる木追加時
+								if(type == 0)
+								{
+									iTween.ScaleTo(objectItem, iTween.Hash("x",toScale,"y",toScale,"z",toScale, "easeType", "easeOutQuad", "time", 1.0f));
+									GenerateEffect(objectItem.transform, 2);
+								}
+								else if(type == 1)
+								{										
+									objectItem.transform.localScale = new Vector3(toScale,toScale,toScale);
+								}	
+							}
+						}
+						//ゆれドーナツくん
+						else if(objectItem.GetComponent<TouchObjParam>().objectId == 13)
+						{
+							//アイテムの成長処理
+							if(autoItemLv[itemNum] > 0)
+							{
+								float toScale = 2f;
+								if(autoItemLv[itemNum] <= 500)
+								{
+									// Uniform scale 2 + level*0.016, e.g. level 500 gives 10.
+									toScale = 2f + (autoItemLv[itemNum] * 0.016f);
+								}
+								else
+								{
+									toScale = 10f;
+								}	
+								//金のなる木追加時
+								if(type == 0)
+								{
+									iTween.ScaleTo(objectItem, iTween.Hash("x",toScale,"y",toScale,"z",toScale, "easeType", "easeOutQuad", "time", 1.0f));
+									GenerateEffect(objectItem.transform, 2);
+								}
+								else if(type == 1)
+								{
+									objectItem.transform.localScale = new Vector3(toScale,toScale,toScale);
 								}
 							}
-							//ゆれファインくん
-							else if(objectItem.GetComponent<TouchObjParam>().objectId == 9)
+						}
+						//ゆれスプリンガーくん
+						else if(objectItem.GetComponent<TouchObjParam>().objectId == 14)
+						{
+							//アイテムの成長処理
+							if(autoItemLv[itemNum] > 0)
 							{
-								//アイテムの成長処理
-								flg = true;
-								if(autoItemLv[objNum] > 0)
+								float toYScale = 0.85f;
+								if(autoItemLv[itemNum] <= 5)
 								{
-									float toZScale = 0.1f;
-									if(autoItemLv[objNum] <= 50)
-									{
-										// Z scale 0.1 + level*0.018, e.g. level 50 gives 1.0,
-										// matching the clamp.
-										toZScale = 0.1f + (autoItemLv[objNum] * 0.018f);
-									}
-									else
-									{
-										toZScale = 1.0f;
-									}	
-									//金のなる木追加時
-									if(type == 0)
-									{
-										iTween.ScaleTo(objectItem, iTween.Hash("z",toZScale, "easeType", "easeOutQuad", "time", 1.0f));
-										GenerateEffect(objectItem.transform, 2);
-									}
-									else if(type == 1)
-									{
-										objectItem.transform.localScale = new Vector3(objectItem.transform.localScale.x, objectItem.transform.localScale.y,toZScale);
-									}
+									// Y scale 0.85 + level*0.43, e.g. level 5 gives 3.0, so
+									// growth stops after five levels.
+									toYScale = 0.85f + (autoItemLv[itemNum] * 0.43f);
 								}
-							}
-							//ゆれウォーターフォールくん
-							else if(objectItem.GetComponent<TouchObjParam>().objectId == 10)
-							{
-								//アイテムの成長処理
-								flg = true;
-								// Grows only while the fourth island stage is active, since the
-								// object sits on that stage.
-								if(autoItemLv[objNum] > 0 && fourthIslandStageObj.active)
+								else
 								{
-									float toWaterPos = -60.16f;
-									if(autoItemLv[objNum] <= 100)
-									{
-										// Local Y -60.16 + level*0.3588, e.g. level 100 gives
-										// -24.28, matching the clamp.
-										toWaterPos = -60.16f + (autoItemLv[objNum] * 0.3588f);
-									}
-									else
-									{
-										toWaterPos = -24.28f;
-									}	
-									//金のなる木追加時
-									if(type == 0)
-									{
-										iTween.MoveTo(objectItem, iTween.Hash("y",toWaterPos, "isLocal",true, "easeType", "easeOutQuad", "time", 0.5f));
-										GenerateEffect(objectItem.transform, 2);
-									}
-									else if(type == 1)
-									{
-										objectItem.transform.localPosition = new Vector3(objectItem.transform.localPosition.x,toWaterPos, objectItem.transform.localPosition.z);
-									}
-
-								}
-							}
-							//ゆれスプレーくん
-							else if(objectItem.GetComponent<TouchObjParam>().objectId == 11)
-							{
-								//アイテムの成長処理
-								flg = true;
-								if(autoItemLv[objNum] > 0 && fourthIslandStageObj.active)
+									toYScale = 3.0f;
+								}	
+								//金のなる木追加時
+								if(type == 0)
 								{
-									float toXYZPos = 0.5f;
-									if(autoItemLv[objNum] <= 100)
-									{
-									// Uniform scale 0.5 + level*0.015, e.g. level 100 gives 2.0.
-									toXYZPos = 0.5f + (autoItemLv[objNum] * 0.015f);
-									}
-									else
-									{
-										toXYZPos = 2f;
-									}	
-									//金のなる木追加時
-									if(type == 0)
-									{
-										iTween.ScaleTo(objectItem, iTween.Hash("x",toXYZPos,"y",toXYZPos,"z",toXYZPos, "easeType", "easeOutQuad", "time", 1.0f));
-										GenerateEffect(objectItem.transform, 2);
-									}
-									else if(type == 1)
-									{
-										objectItem.transform.localScale = new Vector3(toXYZPos,toXYZPos,toXYZPos);
-									}										
+									iTween.ScaleTo(objectItem, iTween.Hash("y",toYScale, "easeType", "easeOutQuad", "time", 1.0f));
+									GenerateEffect(objectItem.transform, 2);
 								}
-							}
-							//ゆれアフロくん
-							else if(objectItem.GetComponent<TouchObjParam>().objectId == 12)
-							{
-								//アイテムの成長処理
-								flg = true;
-								if(autoItemLv[objNum] > 0)
+								else if(type == 1)
 								{
-									float toXYZPos =1.3f;
-									if(autoItemLv[objNum] <= 200)
-									{
-										// Uniform scale 1.3 + level*0.0235, e.g. level 200 gives
-										// 6.0.
-										toXYZPos = 1.3f + (autoItemLv[objNum] * 0.0235f);
-									}
-									else
-									{
-										toXYZPos = 6f;
-									}	
-									//金のなる木追加時
-									if(type == 0)
-									{
-										iTween.ScaleTo(objectItem, iTween.Hash("x",toXYZPos,"y",toXYZPos,"z",toXYZPos, "easeType", "easeOutQuad", "time", 1.0f));
-										GenerateEffect(objectItem.transform, 2);
-									}
-									else if(type == 1)
-									{										
-										objectItem.transform.localScale = new Vector3(toXYZPos,toXYZPos,toXYZPos);
-									}	
-								}
-							}
-							//ゆれドーナツくん
-							else if(objectItem.GetComponent<TouchObjParam>().objectId == 13)
-							{
-								//アイテムの成長処理
-								flg = true;
-								if(autoItemLv[objNum] > 0)
-								{
-									float toXYZPos = 2f;
-									if(autoItemLv[objNum] <= 500)
-									{
-										// Uniform scale 2 + level*0.016, e.g. level 500 gives 10.
-										toXYZPos = 2f + (autoItemLv[objNum] * 0.016f);
-									}
-									else
-									{
-										toXYZPos = 10f;
-									}	
-									//金のなる木追加時
-									if(type == 0)
-									{
-										iTween.ScaleTo(objectItem, iTween.Hash("x",toXYZPos,"y",toXYZPos,"z",toXYZPos, "easeType", "easeOutQuad", "time", 1.0f));
-										GenerateEffect(objectItem.transform, 2);
-									}
-									else if(type == 1)
-									{
-										objectItem.transform.localScale = new Vector3(toXYZPos,toXYZPos,toXYZPos);
-									}
-								}
-							}
-							//ゆれスプリンガーくん
-							else if(objectItem.GetComponent<TouchObjParam>().objectId == 14)
-							{
-								//アイテムの成長処理
-								flg = true;
-								if(autoItemLv[objNum] > 0)
-								{
-									float toYScale = 0.85f;
-									if(autoItemLv[objNum] <= 5)
-									{
-										// Y scale 0.85 + level*0.43, e.g. level 5 gives 3.0, so
-										// growth stops after five levels.
-										toYScale = 0.85f + (autoItemLv[objNum] * 0.43f);
-									}
-									else
-									{
-										toYScale = 3.0f;
-									}	
-									//金のなる木追加時
-									if(type == 0)
-									{
-										iTween.ScaleTo(objectItem, iTween.Hash("y",toYScale, "easeType", "easeOutQuad", "time", 1.0f));
-										GenerateEffect(objectItem.transform, 2);
-									}
-									else if(type == 1)
-									{
-										objectItem.transform.localScale = new Vector3(objectItem.transform.localScale.x,toYScale,objectItem.transform.localScale.z);
-									}	
-								}
+									objectItem.transform.localScale = new Vector3(objectItem.transform.localScale.x,toYScale,objectItem.transform.localScale.z);
+								}	
 							}
 						}
 					}	
@@ -935,16 +913,16 @@ private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,in
 
 			//モデル生成	 くるくる〜ん、れくん追加のため）
 			GameObject obj = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateObj/" + Constant.GENERATE_ANIMAL_OBJS[itemNum]);
-			GameObject objOBj =  Instantiate(obj, obj.transform.position, obj.transform.rotation);
+			GameObject createObj =  Instantiate(obj, obj.transform.position, obj.transform.rotation);
 			//くるくる〜んかバードの場合
 			if(obj.GetComponent<TouchObjParam>().objectId == 7 || obj.GetComponent<TouchObjParam>().objectId == 9)
 			{
 				if(secondIslandStageObj)
 				{
-					objOBj.transform.parent = secondIslandStageObj.gameObject.transform;
-					objOBj.transform.localPosition = obj.transform.localPosition;
-					objOBj.transform.localScale = obj.transform.localScale;
-					objOBj.transform.localRotation = obj.transform.localRotation;
+					createObj.transform.parent = secondIslandStageObj.gameObject.transform;
+					createObj.transform.localPosition = obj.transform.localPosition;
+					createObj.transform.localScale = obj.transform.localScale;
+					createObj.transform.localRotation = obj.transform.localRotation;
 				}
 			}	
 			//ユレアバターの場合
@@ -956,10 +934,10 @@ private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,in
 			{
 				if(thirdIslandStageObj)
 				{
-					objOBj.transform.parent = thirdIslandStageObj.gameObject.transform;
-					objOBj.transform.localPosition = obj.transform.localPosition;
-					objOBj.transform.localScale = obj.transform.localScale;
-					objOBj.transform.localRotation = obj.transform.localRotation;
+					createObj.transform.parent = thirdIslandStageObj.gameObject.transform;
+					createObj.transform.localPosition = obj.transform.localPosition;
+					createObj.transform.localScale = obj.transform.localScale;
+					createObj.transform.localRotation = obj.transform.localRotation;
 				}
 			}
 			//ゆれアバターの場合
@@ -967,20 +945,20 @@ private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,in
 			{
 				if(fourthIslandStageObj)
 				{
-					objOBj.transform.parent = fourthIslandStageObj.gameObject.transform;
-					objOBj.transform.localPosition = obj.transform.localPosition;
-					objOBj.transform.localScale = obj.transform.localScale;
-					objOBj.transform.localRotation = obj.transform.localRotation;
+					createObj.transform.parent = fourthIslandStageObj.gameObject.transform;
+					createObj.transform.localPosition = obj.transform.localPosition;
+					createObj.transform.localScale = obj.transform.localScale;
+					createObj.transform.localRotation = obj.transform.localRotation;
 				}
 			}
 			else
 			{
 				if(mainStageObj)
 				{
-					objOBj.transform.parent = mainStageObj.gameObject.transform;
-					objOBj.transform.localPosition = obj.transform.localPosition;
-					objOBj.transform.localScale = obj.transform.localScale;
-					objOBj.transform.localRotation = obj.transform.localRotation;
+					createObj.transform.parent = mainStageObj.gameObject.transform;
+					createObj.transform.localPosition = obj.transform.localPosition;
+					createObj.transform.localScale = obj.transform.localScale;
+					createObj.transform.localRotation = obj.transform.localRotation;
 				}
 			}
 			//生成時のみエフェクト、ANIM発火
@@ -989,7 +967,7 @@ private void LevelUpObjEvent(int itemType,int itemNum,bool addModeFlg = false,in
 				//効果音
 				Sound.PlaySe("se_animal_item_gen",-1,0.7f);
 				//エフェクトの生成
-				GenerateEffect(objOBj.transform, 1);
+				GenerateEffect(createObj.transform, 1);
 			}
 		}
         // Runs on every live pickup level-up, not only the first, pulsing the type-200 base object
@@ -1073,20 +1051,20 @@ Debug.Log("1___装飾チェック： " + collectionItemLv[itemNum].ToString() +"
 					if(secondIslandStageObj)
 					{
 						//モデル生成	 	
-						GameObject obj4 = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateDecoObj/" + Constant.GENERATE_DECO_OBJS[itemNum]);
-						GameObject objOBj4 =  Instantiate(obj4, obj4.transform.position, obj4.transform.rotation);
-						objOBj4.transform.parent = secondIslandStageObj.gameObject.transform;
-						objOBj4.transform.localPosition = obj4.transform.localPosition;
-						objOBj4.transform.localScale = obj4.transform.localScale;
-						objOBj4.transform.localRotation = obj4.transform.localRotation;
+						GameObject obj = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateDecoObj/" + Constant.GENERATE_DECO_OBJS[itemNum]);
+						GameObject createObj =  Instantiate(obj, obj.transform.position, obj.transform.rotation);
+						createObj.transform.parent = secondIslandStageObj.gameObject.transform;
+						createObj.transform.localPosition = obj.transform.localPosition;
+						createObj.transform.localScale = obj.transform.localScale;
+						createObj.transform.localRotation = obj.transform.localRotation;
 						if(type == 0)
 						{
 							// Captures the prefab scale, collapses to zero and tweens back to it,
 							// so the object pops in; this is done only on a live level-up.
-							Vector3 scaleSize = objOBj4.transform.localScale;
-							objOBj4.transform.localScale = Vector3.zero;
-							iTween.ScaleTo(objOBj4, iTween.Hash("x",scaleSize.x, "y",scaleSize.y, "z",scaleSize.z, "easeType", "easeOutCubic", "time", 0.5f));
-							GenerateEffect(objOBj4.transform, 0);
+							Vector3 scaleSize = createObj.transform.localScale;
+							createObj.transform.localScale = Vector3.zero;
+							iTween.ScaleTo(createObj, iTween.Hash("x",scaleSize.x, "y",scaleSize.y, "z",scaleSize.z, "easeType", "easeOutCubic", "time", 0.5f));
+							GenerateEffect(createObj.transform, 0);
 						}
 					}
 				}		
@@ -1095,18 +1073,18 @@ Debug.Log("1___装飾チェック： " + collectionItemLv[itemNum].ToString() +"
 					if(thirdIslandStageObj)
 					{
 						//モデル生成	 	
-						GameObject obj4 = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateDecoObj/" + Constant.GENERATE_DECO_OBJS[itemNum]);
-						GameObject objOBj4 =  Instantiate(obj4, obj4.transform.position, obj4.transform.rotation);
-						objOBj4.transform.parent = thirdIslandStageObj.gameObject.transform;
-						objOBj4.transform.localPosition = obj4.transform.localPosition;
-						objOBj4.transform.localScale = obj4.transform.localScale;
-						objOBj4.transform.localRotation = obj4.transform.localRotation;
+						GameObject obj = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateDecoObj/" + Constant.GENERATE_DECO_OBJS[itemNum]);
+						GameObject createObj =  Instantiate(obj, obj.transform.position, obj.transform.rotation);
+						createObj.transform.parent = thirdIslandStageObj.gameObject.transform;
+						createObj.transform.localPosition = obj.transform.localPosition;
+						createObj.transform.localScale = obj.transform.localScale;
+						createObj.transform.localRotation = obj.transform.localRotation;
 						if(type == 0)
 						{
-							Vector3 scaleSize = objOBj4.transform.localScale;
-							objOBj4.transform.localScale = Vector3.zero;
-							iTween.ScaleTo(objOBj4, iTween.Hash("x",scaleSize.x, "y",scaleSize.y, "z",scaleSize.z, "easeType", "easeOutCubic", "time", 0.5f));
-							GenerateEffect(objOBj4.transform, 0);
+							Vector3 scaleSize = createObj.transform.localScale;
+							createObj.transform.localScale = Vector3.zero;
+							iTween.ScaleTo(createObj, iTween.Hash("x",scaleSize.x, "y",scaleSize.y, "z",scaleSize.z, "easeType", "easeOutCubic", "time", 0.5f));
+							GenerateEffect(createObj.transform, 0);
 						}
 					}
 				}
@@ -1115,18 +1093,18 @@ Debug.Log("1___装飾チェック： " + collectionItemLv[itemNum].ToString() +"
 					if(fourthIslandStageObj)
 					{
 						//モデル生成	 	
-						GameObject obj4 = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateDecoObj/" + Constant.GENERATE_DECO_OBJS[itemNum]);
-						GameObject objOBj4 =  Instantiate(obj4, obj4.transform.position, obj4.transform.rotation);
-						objOBj4.transform.parent = fourthIslandStageObj.gameObject.transform;
-						objOBj4.transform.localPosition = obj4.transform.localPosition;
-						objOBj4.transform.localScale = obj4.transform.localScale;
-						objOBj4.transform.localRotation = obj4.transform.localRotation;
+						GameObject obj = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateDecoObj/" + Constant.GENERATE_DECO_OBJS[itemNum]);
+						GameObject createObj =  Instantiate(obj, obj.transform.position, obj.transform.rotation);
+						createObj.transform.parent = fourthIslandStageObj.gameObject.transform;
+						createObj.transform.localPosition = obj.transform.localPosition;
+						createObj.transform.localScale = obj.transform.localScale;
+						createObj.transform.localRotation = obj.transform.localRotation;
 						if(type == 0)
 						{
-							Vector3 scaleSize = objOBj4.transform.localScale;
-							objOBj4.transform.localScale = Vector3.zero;
-							iTween.ScaleTo(objOBj4, iTween.Hash("x",scaleSize.x, "y",scaleSize.y, "z",scaleSize.z, "easeType", "easeOutCubic", "time", 0.5f));
-							GenerateEffect(objOBj4.transform, 0);
+							Vector3 scaleSize = createObj.transform.localScale;
+							createObj.transform.localScale = Vector3.zero;
+							iTween.ScaleTo(createObj, iTween.Hash("x",scaleSize.x, "y",scaleSize.y, "z",scaleSize.z, "easeType", "easeOutCubic", "time", 0.5f));
+							GenerateEffect(createObj.transform, 0);
 						}
 					}
 				}
@@ -1135,18 +1113,18 @@ Debug.Log("1___装飾チェック： " + collectionItemLv[itemNum].ToString() +"
 					if(mainStageObj)
 					{
 						//モデル生成	 	
-						GameObject obj4 = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateDecoObj/" + Constant.GENERATE_DECO_OBJS[itemNum]);
-						GameObject objOBj4 =  Instantiate(obj4, obj4.transform.position, obj4.transform.rotation);
-						objOBj4.transform.parent = mainStageObj.gameObject.transform;
-						objOBj4.transform.localPosition = obj4.transform.localPosition;
-						objOBj4.transform.localScale = obj4.transform.localScale;
-						objOBj4.transform.localRotation = obj4.transform.localRotation;
+						GameObject obj = (GameObject)Resources.Load("Prefabs/Bonsai/GenerateDecoObj/" + Constant.GENERATE_DECO_OBJS[itemNum]);
+						GameObject createObj =  Instantiate(obj, obj.transform.position, obj.transform.rotation);
+						createObj.transform.parent = mainStageObj.gameObject.transform;
+						createObj.transform.localPosition = obj.transform.localPosition;
+						createObj.transform.localScale = obj.transform.localScale;
+						createObj.transform.localRotation = obj.transform.localRotation;
 						if(type == 0)
 						{
-							Vector3 scaleSize = objOBj4.transform.localScale;
-							objOBj4.transform.localScale = Vector3.zero;
-							iTween.ScaleTo(objOBj4, iTween.Hash("x",scaleSize.x, "y",scaleSize.y, "z",scaleSize.z, "easeType", "easeOutCubic", "time", 0.5f));
-							GenerateEffect(objOBj4.transform, 0);
+							Vector3 scaleSize = createObj.transform.localScale;
+							createObj.transform.localScale = Vector3.zero;
+							iTween.ScaleTo(createObj, iTween.Hash("x",scaleSize.x, "y",scaleSize.y, "z",scaleSize.z, "easeType", "easeOutCubic", "time", 0.5f));
+							GenerateEffect(createObj.transform, 0);
 						}
 					}
 				}
