@@ -200,7 +200,7 @@ public partial class GameManager : MonoBehaviour
 		outputText += testHeart+"\n" + " ===コスト=== " + "\n";
 		//Cost。
 		outputText += testHeart+"\n" + " ===盆栽=== " + "\n";
-		for (int lv = 0; lv < 1; lv++) {
+		for (int lv = 0; lv < tapItemLv.Length; lv++) {
 			for (int i = 0; i < 1000; i++) {
 
 				// The last argument 0 selects the cost formula; 1 in the passes below selects the
@@ -210,7 +210,7 @@ public partial class GameManager : MonoBehaviour
 			}
 		}
 		outputText += testHeart+"\n" + " ===環境=== " + "\n";
-		for (int lv = 0; lv < 15; lv++) {
+		for (int lv = 0; lv < costAutoItemLvCoefficient.Length; lv++) {
 			for (int i = 0; i < 1000; i++) {
 
 				testHeart = MyMathCoefficient (this.costAutoItemLvCoefficient [lv], i, 0);
@@ -218,7 +218,7 @@ public partial class GameManager : MonoBehaviour
 			}
 		}
 		outputText += testHeart+"\n" + " ===pickUP=== " + "\n";
-		for (int lv = 0; lv < 12; lv++) {
+		for (int lv = 0; lv < costPickupItemLvCoefficient.Length; lv++) {
 			for (int i = 0; i < 1000; i++) {
 
 				testHeart = MyMathCoefficient (this.costPickupItemLvCoefficient [lv], i, 0);
@@ -230,7 +230,7 @@ public partial class GameManager : MonoBehaviour
 		outputText = string.Empty;
 		outputText += testHeart+"\n" + " ===効果=== " + "\n";
 		outputText += testHeart+"\n" + " ===盆栽=== " + "\n";
-		for (int lv = 0; lv < 1; lv++) {
+		for (int lv = 0; lv < tapItemLv.Length; lv++) {
 			for (int i = 0; i < 1000; i++) {
 
 				testHeart = this.MyMathCoefficient ((int)this.costTapItemLvCoefficient,  i, 1);
@@ -238,7 +238,7 @@ public partial class GameManager : MonoBehaviour
 			}
 		}
 		outputText += testHeart+"\n" + " ===環境=== " + "\n";
-		for (int lv = 0; lv < 15; lv++) {
+		for (int lv = 0; lv < autoItemLv.Length; lv++) {
 			for (int i = 0; i < 1000; i++) {
 
 				// Only unlocked items (level above 0) are listed in the effect section.
@@ -251,7 +251,7 @@ public partial class GameManager : MonoBehaviour
 		}
 
 		outputText += testHeart+"\n" + " ===pickUP=== " + "\n";
-		for (int lv = 0; lv < 12; lv++) {
+		for (int lv = 0; lv < pickupItemLv.Length; lv++) {
 			for (int i = 0; i < 1000; i++) {
 
 				if (this.pickupItemLv[lv] > 0)
@@ -283,7 +283,7 @@ public partial class GameManager : MonoBehaviour
 		}
 
 		if (itemType == 1) {
-			for (int i = 0; i < 1; i++) {
+			for (int i = 0; i < tapItemLv.Length; i++) {
 				//スクウェアスタート時
 				if (choiceItemEventFlg == true && itemType == choiceItemType && choiceItemNum == i) {
 					continue;
@@ -300,7 +300,7 @@ public partial class GameManager : MonoBehaviour
 				}
 			}
 		} else if (itemType == 2) {
-			for (int i = 0; i < 15; i++) {
+			for (int i = 0; i < autoItemLv.Length; i++) {
 				//スクウェアスタート時
 				if (choiceItemEventFlg == true && itemType == choiceItemType - 1 && choiceItemNum == i) {
 					continue;
@@ -315,7 +315,7 @@ public partial class GameManager : MonoBehaviour
 				}
 			}
 		} else if (itemType == 3) {
-			for (int i = 0; i < 12; i++) {
+			for (int i = 0; i < pickupItemLv.Length; i++) {
 				//スクウェアスタート時
 				if (choiceItemEventFlg == true && itemType == choiceItemType - 1 && choiceItemNum == i) {
 					continue;
@@ -330,7 +330,7 @@ public partial class GameManager : MonoBehaviour
 				}
 			}
 		} else if (itemType == 4) {
-			for (int i = 0; i < 12; i++) {
+			for (int i = 0; i < collectionItemLv.Length; i++) {
 				//スクウェアスタート時
 				if (choiceItemEventFlg == true && itemType == choiceItemType - 1 && choiceItemNum == i) {
 					continue;
@@ -438,9 +438,7 @@ public partial class GameManager : MonoBehaviour
 		// + 1, so 2 animals and a base of 50 give 150, or 1500 while skill 1 is active.
 		if (plusAutoPoint > 1) {
 			//ハートポイント更新	
-			BigInteger plusAutoPtTemp = plusAutoPoint;
-
-			plusAutoPtTemp = plusAutoPoint * (animalCnt + 1);
+			BigInteger plusAutoPtTemp = plusAutoPoint * (animalCnt + 1);
 
 			if (skillStatus [1] == 2) {
 				plusAutoPtTemp *= 10;
@@ -510,9 +508,9 @@ public partial class GameManager : MonoBehaviour
 
 
 			//かざぐるまタッチ判定替わりのPlane
-			GameObject RingImpactobj = (GameObject)Resources.Load ("Prefabs/Effects/Vendor/RingImpactGreen_GOOD");
-			GameObject clobj = GameObject.Instantiate (RingImpactobj, RingImpactobj.transform.position, Quaternion.Euler (0, 0, 0));
-			Destroy (clobj, 1f);
+			GameObject ringImpactPrefab = (GameObject)Resources.Load ("Prefabs/Effects/Vendor/RingImpactGreen_GOOD");
+			GameObject ringImpactObj = GameObject.Instantiate (ringImpactPrefab, ringImpactPrefab.transform.position, Quaternion.Euler (0, 0, 0));
+			Destroy (ringImpactObj, 1f);
 
 			// Forced taps still pay out but are left out of the daily tap count.
 			if (forceTap == false) {
@@ -587,38 +585,38 @@ public partial class GameManager : MonoBehaviour
 
 								//枝剪定時
 								GameObject touchObjPrefab = (GameObject)Resources.Load("Prefabs/Effects/Vendor/RingImpactGreen_GOOD_SenteiEf");
-								GameObject clobj = GameObject.Instantiate (touchObjPrefab, hitObj.transform.position, Quaternion.Euler (0, 0, 0));
-								Destroy (clobj, 3f);
+								GameObject senteiEffectObj = GameObject.Instantiate (touchObjPrefab, hitObj.transform.position, Quaternion.Euler (0, 0, 0));
+								Destroy (senteiEffectObj, 3f);
 
-								float val2 = hitObj.GetComponent<TouchObjParam> ().objectVal / 2;
-								hitObj.GetComponent<TouchObjParam> ().objectVal = val2;
+								float halfVal = hitObj.GetComponent<TouchObjParam> ().objectVal / 2;
+								hitObj.GetComponent<TouchObjParam> ().objectVal = halfVal;
 
-								lSystemGenObj.GetComponent<LSystemsGen> ().senteiEvent (hitObj.GetComponent<TouchObjParam> ().objectId, val2);
+								lSystemGenObj.GetComponent<LSystemsGen> ().senteiEvent (hitObj.GetComponent<TouchObjParam> ().objectId, halfVal);
 
 								// 葉っぱをタッチした時に確率でダイヤを出現
 								float diaRate = hitObj.GetComponent<TouchObjParam> ().objectVal / 20f;
 								if (UnityEngine.Random.value < diaRate)
 								{
-									GameObject touchObjPrefab2 = (GameObject) Resources.Load("Prefabs/Bonsai/TouchObj/Dia_Sphere");
-									GameObject createObj2 = Instantiate(touchObjPrefab2,
+									GameObject diaPrefab = (GameObject) Resources.Load("Prefabs/Bonsai/TouchObj/Dia_Sphere");
+									GameObject diaObj = Instantiate(diaPrefab,
 										new Vector3(hitObj.transform.position.x,
-											hitObj.transform.position.y + touchObjPrefab2.transform.lossyScale.y,
+											hitObj.transform.position.y + diaPrefab.transform.lossyScale.y,
 											hitObj.transform.position.z), Quaternion.Euler(0, 0, 0));
 
 									//ELSE:Ojectのサイズ変化があった時の処理
-									var old2 = createObj2.transform.localScale;
+									var diaScale = diaObj.transform.localScale;
 									// The diamond keeps the halved branch value, which the type 2
 									// branch later uses as its payout base.
-									createObj2.GetComponent<TouchObjParam>().objectVal = hitObj.GetComponent<TouchObjParam>().objectVal;
-									createObj2.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
-									iTween.ScaleTo(createObj2,
-										iTween.Hash("x", old2.x, "y", old2.y, "z", old2.z, "easeType", "easeOutCubic", "time",
+									diaObj.GetComponent<TouchObjParam>().objectVal = hitObj.GetComponent<TouchObjParam>().objectVal;
+									diaObj.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+									iTween.ScaleTo(diaObj,
+										iTween.Hash("x", diaScale.x, "y", diaScale.y, "z", diaScale.z, "easeType", "easeOutCubic", "time",
 											0.5f));
 
-									iTween.MoveBy(createObj2,
-										iTween.Hash("y", old2.y * 2, "easeType", "easeOutCubic", "time", 0.5f));
+									iTween.MoveBy(diaObj,
+										iTween.Hash("y", diaScale.y * 2, "easeType", "easeOutCubic", "time", 0.5f));
 
-									Destroy(createObj2, 10f);
+									Destroy(diaObj, 10f);
 								}
 							}
 
@@ -701,7 +699,7 @@ public partial class GameManager : MonoBehaviour
 
 
 				if (itemType == 1) {
-					for (int i = 0; i < 1; i++) {
+					for (int i = 0; i < tapItemLv.Length; i++) {
 
 						if (ScrollViewTypeObjs [scrollViewIndex].transform.Find ("UIGrid/Item_" + i + "/UnLockMenu/Btn_Growth_Jump10_LvUp")) {
 							ScrollViewTypeObjs [scrollViewIndex].transform.Find ("UIGrid/Item_" + i + "/UnLockMenu/Btn_Growth_Jump10_LvUp").gameObject.SetActive (false);
@@ -711,7 +709,7 @@ public partial class GameManager : MonoBehaviour
 						}
 					}
 				} else if (itemType == 2) {
-					for (int i = 0; i < 15; i++) {
+					for (int i = 0; i < autoItemLv.Length; i++) {
 						if (ScrollViewTypeObjs [scrollViewIndex].transform.Find ("UIGrid/Item_" + i + "/UnLockMenu/Btn_Growth_Jump10_LvUp")) {
 							ScrollViewTypeObjs [scrollViewIndex].transform.Find ("UIGrid/Item_" + i + "/UnLockMenu/Btn_Growth_Jump10_LvUp").gameObject.SetActive (false);
 						}
@@ -720,7 +718,7 @@ public partial class GameManager : MonoBehaviour
 						}
 					}
 				} else if (itemType == 3) {
-					for (int i = 0; i < 12; i++) {
+					for (int i = 0; i < pickupItemLv.Length; i++) {
 						if (ScrollViewTypeObjs [scrollViewIndex].transform.Find ("UIGrid/Item_" + i + "/UnLockMenu/Btn_Growth_Jump10_LvUp")) {
 							ScrollViewTypeObjs [scrollViewIndex].transform.Find ("UIGrid/Item_" + i + "/UnLockMenu/Btn_Growth_Jump10_LvUp").gameObject.SetActive (false);
 						}
