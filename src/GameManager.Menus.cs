@@ -206,9 +206,9 @@ public partial class GameManager : MonoBehaviour {
                             // 3.
                             if (UIButton.current.name.IndexOf("Btn_Growth_") != -1)
                             {
-                                var btnObj = UIButton.current.gameObject.transform.parent.gameObject.transform.parent.gameObject;
-                                var btnObjStr = btnObj.transform.name.Split('_')[1];
-                                var itemNo = int.Parse(btnObjStr);
+                                var rowObj = UIButton.current.gameObject.transform.parent.gameObject.transform.parent.gameObject;
+                                var rowNoStr = rowObj.transform.name.Split('_')[1];
+                                var itemNo = int.Parse(rowNoStr);
 
                                 if (itemNo != 0) { return; }
                             }
@@ -286,17 +286,17 @@ public partial class GameManager : MonoBehaviour {
 
                                 var tabSpriteObj = tabsObj.transform.Find("BtnItemTab_" +i.ToString() + "/Background").gameObject;
 
-                                UITweener[] tweens2 = tabSpriteObj.GetComponents<UITweener>();
-                                foreach (var tween2 in tweens2)
+                                UITweener[] tabTweens = tabSpriteObj.GetComponents<UITweener>();
+                                foreach (var tabTween in tabTweens)
                                 {
                                     // Group 2 is the highlight animation for the chosen tab's
                                     // background. It is reset first so it plays from the start
                                     // even if it was already running.
-                                    if (tween2.tweenGroup == 2)  
+                                    if (tabTween.tweenGroup == 2)  
                                     {
-                                        tween2.ResetToBeginning();
+                                        tabTween.ResetToBeginning();
 
-                                        tween2.PlayForward();
+                                        tabTween.PlayForward();
                                     }
                                 }
 
@@ -313,9 +313,9 @@ public partial class GameManager : MonoBehaviour {
                                     // again.
                                     if (tutorialSelectPageNum < 12)
                                     {
-                                        var a = ScrollViewTypeObjs[i - 1].GetComponent<UIPanel>().clipOffset;
+                                        var clipOffset = ScrollViewTypeObjs[i - 1].GetComponent<UIPanel>().clipOffset;
                                         
-                                        ScrollViewTypeObjs[i - 1].GetComponent<UIPanel>().clipOffset = new Vector2(a.x, a.y - 427.9375f);
+                                        ScrollViewTypeObjs[i - 1].GetComponent<UIPanel>().clipOffset = new Vector2(clipOffset.x, clipOffset.y - 427.9375f);
                                         ScrollViewTypeObjs[i - 1].GetComponent<UIScrollView>().enabled = false;
                                     }
                                     else {
@@ -370,10 +370,10 @@ public partial class GameManager : MonoBehaviour {
                         // The row object is two parents above the button, and its name is
                         // "Prefix_No". The part after the first '_' is the item number, and
                         // selectTab stands for the item type.
-                        var btnObj = UIButton.current.gameObject.transform.parent.gameObject.transform.parent.gameObject;
-                        var btnObjStr = btnObj.transform.name.Split('_')[1];
-                        int btnNum = selectTab;
-                        int itemNo = int.Parse(btnObjStr);
+                        var rowObj = UIButton.current.gameObject.transform.parent.gameObject.transform.parent.gameObject;
+                        var rowNoStr = rowObj.transform.name.Split('_')[1];
+                        int itemType = selectTab;
+                        int itemNo = int.Parse(rowNoStr);
 
 
                         // The Jump10 and Jump100 names are checked before the plain growth name,
@@ -384,25 +384,25 @@ public partial class GameManager : MonoBehaviour {
                             // Each update is called twice, once without the trailing flag and once
                             // with it set to true; the second redraws the labels at the new level, so
                             // it prices the single next level (0).
-                            UiItemUpdate(btnObj, btnNum, itemNo, 2, 1);
-                            UiItemUpdate(btnObj, btnNum, itemNo, 2, 0, true);
+                            UiItemUpdate(rowObj, itemType, itemNo, 2, 1);
+                            UiItemUpdate(rowObj, itemType, itemNo, 2, 0, true);
                         }
                         else if (UIButton.current.name.IndexOf("Btn_Growth_Jump100_") != -1)
                         {
-                            UiItemUpdate(btnObj, btnNum, itemNo, 2, 2);
-                            UiItemUpdate(btnObj, btnNum, itemNo, 2, 0, true);
+                            UiItemUpdate(rowObj, itemType, itemNo, 2, 2);
+                            UiItemUpdate(rowObj, itemType, itemNo, 2, 0, true);
                         }
                         else
                         {
                             renzokuLvUpCnt++;
-                            UiItemUpdate(btnObj, btnNum, itemNo, 2, 0);
-                            UiItemUpdate(btnObj, btnNum, itemNo, 2, 0, true);
+                            UiItemUpdate(rowObj, itemType, itemNo, 2, 0);
+                            UiItemUpdate(rowObj, itemType, itemNo, 2, 0, true);
                         }
 
 
                         // The single level-up above counts the run of presses. Switching item or
                         // tab restarts the count at 0 and refreshes the x10/x100 buttons.
-                        if (lastItemNum != itemNo || lastItemType != btnNum)
+                        if (lastItemNum != itemNo || lastItemType != itemType)
                         {
                             renzokuLvUpCnt = 0;
                             itemCost10Cost100BtnUpdate();
@@ -410,7 +410,7 @@ public partial class GameManager : MonoBehaviour {
 
                         // These are stored after the comparison above, so the next press is
                         // compared with this one.
-                        lastItemType = btnNum;
+                        lastItemType = itemType;
                         lastItemNum = itemNo;
 
                     }
@@ -633,7 +633,7 @@ public partial class GameManager : MonoBehaviour {
                         {
                             if (i == 1)
                             {
-                                for (var a = 0; a < 1; a++)
+                                for (var a = 0; a < tapItemLv.Length; a++)
                                 {
                                     ItemsDataSet(i, a, 200);
                                 }
@@ -921,11 +921,11 @@ public partial class GameManager : MonoBehaviour {
                             }
                         }
 
-                        var btnObj = UIButton.current.gameObject.transform.parent.gameObject.transform.parent.gameObject;
-                        var btnObjStr = btnObj.transform.name.Split('_')[2];
-                        var itemNo = int.Parse(btnObjStr);
+                        var rowObj = UIButton.current.gameObject.transform.parent.gameObject.transform.parent.gameObject;
+                        var rowNoStr = rowObj.transform.name.Split('_')[2];
+                        var itemNo = int.Parse(rowNoStr);
 
-                        UiMissionUpdate(btnObj, 0, itemNo, true);
+                        UiMissionUpdate(rowObj, 0, itemNo, true);
 
                     }
 
