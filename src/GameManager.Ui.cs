@@ -371,18 +371,16 @@ public partial class GameManager : MonoBehaviour
             {
                 if (this.autoItemLv[l] > 0)
                 {
-                    BigInteger pre2 = MyMathCoefficient(this.autoItemLvCoefficient[l], this.autoItemLv[l], 1);
-                    prePoint = prePoint + pre2;
+                    BigInteger preAuto = MyMathCoefficient(this.autoItemLvCoefficient[l], this.autoItemLv[l], 1);
+                    prePoint = prePoint + preAuto;
                 }
             }
 
             // 現在の獲得ポイントのボーナスポイントを取得します
-            BigInteger preTarget2 = MyMathCoefficient(this.autoItemLvCoefficient[itemNum], this.autoItemLv[itemNum], 1);
-            beforePoint = preTarget2;
+            beforePoint = MyMathCoefficient(this.autoItemLvCoefficient[itemNum], this.autoItemLv[itemNum], 1);
 
             // 次の獲得ポイントのボーナスポイントを取得します
-            BigInteger target2 = MyMathCoefficient(this.autoItemLvCoefficient[itemNum], this.autoItemLv[itemNum] + 1, 1);
-            nextPoint = target2;
+            nextPoint = MyMathCoefficient(this.autoItemLvCoefficient[itemNum], this.autoItemLv[itemNum] + 1, 1);
             // plusAutoPoint gets the total over every auto item plus the base 1, while the label
             // below shows only this item's own bonus.
             this.plusAutoPoint = prePoint;
@@ -396,19 +394,17 @@ public partial class GameManager : MonoBehaviour
             {
                 if (this.pickupItemLv[l] > 0)
                 {
-                    BigInteger pre3 = MyMathCoefficient(this.pickupItemLvCoefficient[l], this.pickupItemLv[l], 1);
-                    prePoint = prePoint + pre3;
+                    BigInteger prePickup = MyMathCoefficient(this.pickupItemLvCoefficient[l], this.pickupItemLv[l], 1);
+                    prePoint = prePoint + prePickup;
                     animalCnt++;
                 }
             }
 
             // 現在の獲得ポイントのボーナスポイントを取得します
-            BigInteger preTarget3 = MyMathCoefficient(this.pickupItemLvCoefficient[itemNum], this.pickupItemLv[itemNum], 1);
-            beforePoint = preTarget3;
+            beforePoint = MyMathCoefficient(this.pickupItemLvCoefficient[itemNum], this.pickupItemLv[itemNum], 1);
 
             // 次の獲得ポイントのボーナスポイントを取得します
-            BigInteger target3 = MyMathCoefficient(this.pickupItemLvCoefficient[itemNum], this.pickupItemLv[itemNum] + 1, 1);
-            nextPoint = target3;
+            nextPoint = MyMathCoefficient(this.pickupItemLvCoefficient[itemNum], this.pickupItemLv[itemNum] + 1, 1);
             this.pickItemPlusPoint = prePoint;
         }
         else if (itemType == 4)
@@ -722,8 +718,7 @@ public partial class GameManager : MonoBehaviour
                 break;
 
             case 1:
-                string viewMessage1 = LocalizationManager.Get("BALLOON_MESSAGE_1_" + num.ToString());
-                balloon.transform.Find("Label").gameObject.GetComponent<UILabel>().text = viewMessage1;
+                balloon.transform.Find("Label").gameObject.GetComponent<UILabel>().text = LocalizationManager.Get("BALLOON_MESSAGE_1_" + num.ToString());
                 break;
 
             case 4:
@@ -758,7 +753,7 @@ public partial class GameManager : MonoBehaviour
             }
 
             string modelName = "BtnStatusBalloon";
-            GameObject mObj = (GameObject)Resources.Load("Prefabs/UI/Balloons/" + modelName);
+            GameObject balloonPrefab = (GameObject)Resources.Load("Prefabs/UI/Balloons/" + modelName);
             string viewMessage = string.Empty;
             switch (type)
             {
@@ -779,13 +774,13 @@ public partial class GameManager : MonoBehaviour
                     break;
             }
 
-            GameObject mBObj = NGUITools.AddChild(StatusUIParentObj, mObj);
+            GameObject balloonObj = NGUITools.AddChild(StatusUIParentObj, balloonPrefab);
 
             // 種類ごとの名称（mode 1で古い吹き出しを置き換える）
-            (mBObj).name = "BtnStatusBalloon_Id_" + type.ToString();
+            balloonObj.name = "BtnStatusBalloon_Id_" + type.ToString();
 
-            mBObj.transform.Find("Label").gameObject.GetComponent<UILabel>().text = viewMessage;
-            mBObj.transform.localPosition = new UnityEngine.Vector2(-280f, 1114f - (this.statusBalloonCnt * 32f));
+            balloonObj.transform.Find("Label").gameObject.GetComponent<UILabel>().text = viewMessage;
+            balloonObj.transform.localPosition = new UnityEngine.Vector2(-280f, 1114f - (this.statusBalloonCnt * 32f));
 
             this.statusBalloonCnt += 1;
 
@@ -850,32 +845,32 @@ public partial class GameManager : MonoBehaviour
 
                                     if (menuType == 1)
                                     {
-                                        GameObject BtnRenzoku10 = child.Find("MenuType_" + i.ToString() + "/SelectDialog/Btn_PopupMenuType_1_Right").gameObject;
+                                        GameObject btnRightObj = child.Find("MenuType_" + i.ToString() + "/SelectDialog/Btn_PopupMenuType_1_Right").gameObject;
 
                                         // The right button of dialog 1 is usable only while
                                         // madiationIsLoaded() returns true; dialog 2 follows the
                                         // same rule.
                                         if (GameSceneSingleton.Instance.madiationIsLoaded())
                                         {
-                                            BtnRenzoku10.GetComponent<UIButton>().isEnabled = true;
+                                            btnRightObj.GetComponent<UIButton>().isEnabled = true;
                                         }
                                         else
                                         {
-                                            BtnRenzoku10.GetComponent<UIButton>().isEnabled = false;
+                                            btnRightObj.GetComponent<UIButton>().isEnabled = false;
                                         }
 
                                     }
                                     else if (menuType == 2)
                                     {
-                                        GameObject btnBuyObj = child.Find("MenuType_" + i.ToString() + "/SelectDialog/Btn_PopupMenuType_2_Right").gameObject;
+                                        GameObject btnRightObj = child.Find("MenuType_" + i.ToString() + "/SelectDialog/Btn_PopupMenuType_2_Right").gameObject;
 
                                         if (GameSceneSingleton.Instance.madiationIsLoaded())
                                         {
-                                            btnBuyObj.GetComponent<UIButton>().isEnabled = true;
+                                            btnRightObj.GetComponent<UIButton>().isEnabled = true;
                                         }
                                         else
                                         {
-                                            btnBuyObj.GetComponent<UIButton>().isEnabled = false;
+                                            btnRightObj.GetComponent<UIButton>().isEnabled = false;
                                         }
                                     }
                                     else if (menuType == 3)
