@@ -76,8 +76,8 @@ public partial class GameManager : MonoBehaviour
 			GameObject lSystemObj = (GameObject)Resources.Load ("Prefabs/Bonsai/Gen/LSystemB");
 			GameObject lSystemGenObjTmp = GameObject.Instantiate (lSystemObj, lSystemObj.transform.position, Quaternion.identity);
 			lSystemGenObjTmp.name = "LSystemGenObj";
-			// Seeds 100 random parameters per series; the arrays must hold at least 100 items.
-			for (int i = 0; i < 100; i++) {
+			// Seeds every random parameter of each series.
+			for (int i = 0; i < LSystemData.SIZE; i++) {
 				lSystemGenObjTmp.GetComponent<LSystemsB> ().read.RandFloatP2 [i] = UnityEngine.Random.Range (-1.4f, 1.4f);
 				lSystemGenObjTmp.GetComponent<LSystemsB> ().read.RandFloatP3 [i] = UnityEngine.Random.Range (-1.0f, 1.0f);
 				lSystemGenObjTmp.GetComponent<LSystemsB> ().read.RandFloatP4 [i] = UnityEngine.Random.Range (-0.4f, 0.4f);
@@ -109,8 +109,7 @@ public partial class GameManager : MonoBehaviour
 	long getSaveTimeStamp (string prefNameTimeData)
 	{
 		// Throws if the stored string is not a number; "0" stands for missing.
-		long loadLongTime = long.Parse(PlayerPrefs.GetString (prefNameTimeData, "0"));
-		return loadLongTime;
+		return long.Parse(PlayerPrefs.GetString (prefNameTimeData, "0"));
 	}
 	/// <summary>
 	/// 残り日付ぶんを返す 
@@ -151,8 +150,8 @@ public partial class GameManager : MonoBehaviour
 		} else {
 			// Only a positive difference counts as a new day; a clock moved backwards returns
 			// false and keeps the stored date.
-			int prefsint = todayint - PlayerPrefs.GetInt (Constant.PREF_NAME_DAILY_SAVE_DATE);
-			if (prefsint > 0) {
+			int dateDiff = todayint - PlayerPrefs.GetInt (Constant.PREF_NAME_DAILY_SAVE_DATE);
+			if (dateDiff > 0) {
 				// saveFlg false only compares, and leaves the new day for the next check.
 				if (saveFlg) {
 					PlayerPrefs.SetInt (Constant.PREF_NAME_DAILY_SAVE_DATE, todayint);
@@ -230,21 +229,21 @@ public partial class GameManager : MonoBehaviour
 				now = TimeUtil.GetUnixTime (DateTime.Now);
 				// Elapsed seconds since the last IntervalSave; negative if the device clock went
 				// back.
-				BigInteger tmpNoLimit = new BigInteger ((now - getSaveTimeStamp (Constant.PREF_NAME_PROGRESS_TIME)).ToString (), 10);
+				BigInteger elapsedTime = new BigInteger ((now - getSaveTimeStamp (Constant.PREF_NAME_PROGRESS_TIME)).ToString (), 10);
 				// The elapsed seconds are added to the cooldowns, and a negative elapsed time
 				// fills the charge to its limit instead of reducing it.
-				if (skillChargeCoolDownTimeLimit < float.Parse (tmpNoLimit.ToString ()) || float.Parse (tmpNoLimit.ToString ()) < 0) {
+				if (skillChargeCoolDownTimeLimit < float.Parse (elapsedTime.ToString ()) || float.Parse (elapsedTime.ToString ()) < 0) {
 					skillChargeCoolDownTime = skillChargeCoolDownTimeLimit;
 				} else {
-					skillChargeCoolDownTime = skillChargeCoolDownTime + (float.Parse (tmpNoLimit.ToString ()));
+					skillChargeCoolDownTime = skillChargeCoolDownTime + (float.Parse (elapsedTime.ToString ()));
 				}
 				for (int i = 0; i < 3; i++) {
 					// Only skills whose status is 0 accumulate offline cooldown.
 					if (skillStatus [i] == 0) {
-						if (skillCoolDownTimeLimit [i] < float.Parse (tmpNoLimit.ToString ()) || float.Parse (tmpNoLimit.ToString ()) < 0) {
+						if (skillCoolDownTimeLimit [i] < float.Parse (elapsedTime.ToString ()) || float.Parse (elapsedTime.ToString ()) < 0) {
 							skillCoolDownTime [i] = skillCoolDownTimeLimit [i];
 						} else {
-							skillCoolDownTime [i] = skillCoolDownTime [i] + (float.Parse (tmpNoLimit.ToString ()));
+							skillCoolDownTime [i] = skillCoolDownTime [i] + (float.Parse (elapsedTime.ToString ()));
 						}
 					}
 				}
@@ -252,19 +251,15 @@ public partial class GameManager : MonoBehaviour
 				// + 1) × (elapsed / autoPointSpan), using integer division. Example: rate 5, 2
 				// animals, 100 seconds elapsed, span 10 gives 5 × 3 × 10 = 150.
 				if(plusAutoPoint >1){
-					BigInteger tmpPlusAutoPoint = new BigInteger ("0", 10);
-					int limitAnimalCnt = animalCnt + 1;
-					tmpPlusAutoPoint = plusAutoPoint * limitAnimalCnt;
-
-					BigInteger tmpDevaluePoints = new BigInteger ("0", 10);
+					BigInteger offlinePoint = plusAutoPoint * (animalCnt + 1);
 					// Truncates autoPointSpan to int; a span below 1 becomes 0 and the division
 					// throws.
-					tmpDevaluePoints = tmpNoLimit / (int)autoPointSpan;
-					tmpPlusAutoPoint = tmpPlusAutoPoint * tmpDevaluePoints;
-					if (tmpPlusAutoPoint > 0) {
-						heartPoint = (heartPoint + tmpPlusAutoPoint);
-						returnRewardHeartPoint = tmpPlusAutoPoint;
-						string noticeText = string.Format (LocalizationManager.Get ("MSG_RESUME_POINT_GET"), LocalizationManager.Get ("UI_HEART_POINT_NAME") + IntUnitization (tmpPlusAutoPoint.ToString ()));
+					BigInteger autoCount = elapsedTime / (int)autoPointSpan;
+					offlinePoint = offlinePoint * autoCount;
+					if (offlinePoint > 0) {
+						heartPoint = (heartPoint + offlinePoint);
+						returnRewardHeartPoint = offlinePoint;
+						string noticeText = string.Format (LocalizationManager.Get ("MSG_RESUME_POINT_GET"), LocalizationManager.Get ("UI_HEART_POINT_NAME") + IntUnitization (offlinePoint.ToString ()));
 						Sound.PlaySe ("se_dialog_get_point", -1, 0.7f);
 						Popups (true, 1, 1, noticeText);
 					}
@@ -345,11 +340,11 @@ public partial class GameManager : MonoBehaviour
 	void UserTagPush ()
 	{
 		//Tag登録
-		string tagStrNoevent = UnityEngine.Random.Range (1, 99999).ToString ();
+		string userTag = UnityEngine.Random.Range (1, 99999).ToString ();
 		// Has to be called from an NGUI button click, since it reads UIButton.current.
 		GameObject tagText = UIButton.current.transform.Find ("Label").gameObject;
-		tagText.GetComponent<UILabel> ().text = "Tag:" + tagStrNoevent;
-		string getURL = Constant.MY_USERTAG_API_URL + PlayerPrefs.GetString (Constant.PREF_NAME_UUID, "0") + "&himo=" + tagStrNoevent + "&pc=" + PlayerPrefs.GetInt (Constant.PREF_NAME_PROGRESS_DAY, 0).ToString ();
+		tagText.GetComponent<UILabel> ().text = "Tag:" + userTag;
+		string getURL = Constant.MY_USERTAG_API_URL + PlayerPrefs.GetString (Constant.PREF_NAME_UUID, "0") + "&himo=" + userTag + "&pc=" + PlayerPrefs.GetInt (Constant.PREF_NAME_PROGRESS_DAY, 0).ToString ();
 		string postdata = SaveData.Instance.ServerSaveGetJson ();
 		StartCoroutine (UserTagPost (getURL, postdata));
 	}
@@ -394,26 +389,26 @@ public partial class GameManager : MonoBehaviour
 	int GetBonsaiRank ()
 	{
 		int bonsaiRank = 0;
-		int tmpCnt = lSystemGenObj.GetComponent<LSystemsGen> ().numberSegmentsAdd;
-		if (tmpCnt < 5) {
+		int segmentCnt = lSystemGenObj.GetComponent<LSystemsGen> ().numberSegmentsAdd;
+		if (segmentCnt < 5) {
 			bonsaiRank = 0;
 
-		} else if (tmpCnt >= 5 && tmpCnt < 10) { 
+		} else if (segmentCnt >= 5 && segmentCnt < 10) { 
 			bonsaiRank = 1;
 
-		} else if (tmpCnt >= 10 && tmpCnt < 15) {
+		} else if (segmentCnt >= 10 && segmentCnt < 15) {
 			bonsaiRank = 2;
 
-		} else if (tmpCnt >= 15 && tmpCnt < 20) {
+		} else if (segmentCnt >= 15 && segmentCnt < 20) {
 			bonsaiRank = 3;
 
-		} else if (tmpCnt >= 20 && tmpCnt < 25) {
+		} else if (segmentCnt >= 20 && segmentCnt < 25) {
 			bonsaiRank = 4;
 
-		} else if (tmpCnt >= 25 && tmpCnt < 30) {
+		} else if (segmentCnt >= 25 && segmentCnt < 30) {
 			bonsaiRank = 5;
 
-		} else if (tmpCnt >= 30) {
+		} else if (segmentCnt >= 30) {
 			bonsaiRank = 6;
 		}
 		return bonsaiRank;
@@ -534,19 +529,16 @@ public partial class GameManager : MonoBehaviour
 			++unitCount;
 		}
 		unit /= 1000000;
-		string orTarget = string.Empty;
 		if (unitCount > 0) {
-			string gcapital = string.Format ("{0:#,##0}", float.Parse ((bi / unit).ToString ()));
+			string unitValue = string.Format ("{0:#,##0}", float.Parse ((bi / unit).ToString ()));
 			// Thousands separators become dots, so the result reads like a decimal of the suffixed
 			// unit.
-			gcapital = gcapital.Replace (",", ".");
+			unitValue = unitValue.Replace (",", ".");
 			// unitCount indexes INT_SUFFIX_STR, so the array needs an entry for every magnitude
 			// that can occur.
-			orTarget = gcapital + " " + Constant.INT_SUFFIX_STR [unitCount];
-			return orTarget;
+			return unitValue + " " + Constant.INT_SUFFIX_STR [unitCount];
 		}
-		orTarget = bi.ToString ();
-		return orTarget;
+		return bi.ToString ();
 	}
 	/// <summary>
 	/// 画面の向きを縦横で切り替える
