@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-// Issue 8: cloud save, restore and user tag against the server stand-in, started here.
+// Cloud save, restore and user tag against the server stand-in, started here.
 public class CloudTests : IDisposable
 {
 	readonly Session s = new Session();

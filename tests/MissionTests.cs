@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Issue 7: the daily mission board, rewards and the badge.
+// The daily mission board, rewards and the badge.
 public class MissionTests : IDisposable
 {
 	readonly Session s = new Session();

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: the start, taps, income, items and the world.
+// The start, taps, income, items and the world.
 public class PlayTests : IDisposable
 {
 	readonly Session s = new Session();

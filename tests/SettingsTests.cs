@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-// Issue 9: settings, links, share, menus, VR, quit, review, home and the debug menu.
+// Settings, links, share, menus, VR, quit, review, home and the debug menu.
 public class SettingsTests : IDisposable
 {
 	readonly Session s = new Session();

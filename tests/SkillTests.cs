@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: skills, the charge, the rewarded video and the balloons.
+// Skills, the charge, the rewarded video and the balloons.
 public class SkillTests : IDisposable
 {
 	readonly Session s = new Session();

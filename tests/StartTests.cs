@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityStub;
 using Xunit;
 
-// Issues 2 and 3: the build starts, the play screen, the game's own classes.
+// The build starts, the play screen, the game's own classes.
 public class StartTests : IDisposable
 {
 	readonly Session s = new Session();

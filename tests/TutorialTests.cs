@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Issue 5: the tutorial pages and the one button each page lets through.
+// The tutorial pages and the one button each page lets through.
 public class TutorialTests : IDisposable
 {
 	readonly Session s = new Session();
