@@ -277,8 +277,8 @@ public partial class GameManager : MonoBehaviour
 		{
 			return;
 		}
-		GameObject objChange = ScrollViewTypeObjs [scrollViewIndex].transform.Find ("UIGrid").gameObject;
-		if (!objChange) {
+		GameObject gridObj = ScrollViewTypeObjs [scrollViewIndex].transform.Find ("UIGrid").gameObject;
+		if (!gridObj) {
 			return;
 		}
 
@@ -294,9 +294,9 @@ public partial class GameManager : MonoBehaviour
 
 				//毎回スクロールビューは初期化してるので、最初のみ
 				if (addModeFlg) {
-					StartCoroutine (AddUiItemUpdateCoroutine (objChange, itemType, i, 1));
+					StartCoroutine (AddUiItemUpdateCoroutine (gridObj, itemType, i, 1));
 				} else {
-					StartCoroutine (UiItemUpdateCoroutine (objChange, itemType, i));
+					StartCoroutine (UiItemUpdateCoroutine (gridObj, itemType, i));
 				}
 			}
 		} else if (itemType == 2) {
@@ -309,9 +309,9 @@ public partial class GameManager : MonoBehaviour
 
 				//毎回スクロールビューは初期化してるので、最初のみ
 				if (addModeFlg) {
-					StartCoroutine (AddUiItemUpdateCoroutine (objChange, itemType, i, 0));
+					StartCoroutine (AddUiItemUpdateCoroutine (gridObj, itemType, i, 0));
 				} else {
-					StartCoroutine (UiItemUpdateCoroutine (objChange, itemType, i));
+					StartCoroutine (UiItemUpdateCoroutine (gridObj, itemType, i));
 				}
 			}
 		} else if (itemType == 3) {
@@ -324,9 +324,9 @@ public partial class GameManager : MonoBehaviour
 
 				//毎回スクロールビューは初期化してるので、最初のみ
 				if (addModeFlg) {
-					StartCoroutine (AddUiItemUpdateCoroutine (objChange, itemType, i, 0));
+					StartCoroutine (AddUiItemUpdateCoroutine (gridObj, itemType, i, 0));
 				} else {
-					StartCoroutine (UiItemUpdateCoroutine (objChange, itemType, i));
+					StartCoroutine (UiItemUpdateCoroutine (gridObj, itemType, i));
 				}
 			}
 		} else if (itemType == 4) {
@@ -339,15 +339,15 @@ public partial class GameManager : MonoBehaviour
 
 				//毎回スクロールビューは初期化してるので、最初のみ
 				if (addModeFlg) {
-					StartCoroutine (AddUiItemUpdateCoroutine (objChange, itemType, i, 4));
+					StartCoroutine (AddUiItemUpdateCoroutine (gridObj, itemType, i, 4));
 				} else {
-					StartCoroutine (UiItemUpdateCoroutine (objChange, itemType, i));
+					StartCoroutine (UiItemUpdateCoroutine (gridObj, itemType, i));
 				}
 			}
 		}
 		//選択していようが、していまいが、ロード時のみ、ScrollViewのグリッドを強制再表示
 		if (addModeFlg) {
-			objChange.GetComponent<UIGrid> ().Reposition ();
+			gridObj.GetComponent<UIGrid> ().Reposition ();
 			ScrollViewTypeObjs [scrollViewIndex].GetComponentInChildren<UIScrollView> ().ResetPosition ();
 		}
 	}
